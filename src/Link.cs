@@ -1,0 +1,11 @@
+using ElbeLor.Pandora.Core.LinkDot;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Holds no behaviour of its own.
+/// </summary>
+public class Link : MonoBehaviour
+{
+
+}
