@@ -16,5 +16,7 @@ public static class ConfigManager{
 
         PuzzleConfig.Load();
         GeneralConfig.Load();
+        ShopConfig.Load();
+        RemindRewardConfig.Load();
     }
 }

@@ -222,3 +222,37 @@ public class GameConfigManager
         return chapterConfig[index].Name;
     }
 }
+
+public class GameConfig
+{
+    public string Name;
+
+    public string IconPath;
+
+    public string BgPath;
+
+    public int UnlockLevel;
+
+    public int UnlockPrice;
+
+    public Dictionary<ChapterType, Dictionary<int, ChapterConfig>> ChapterConfigs;
+}
+
+public class ChapterConfig
+{
+    public ChapterType Type;
+
+    public int Difficulty;
+
+    public string Name;
+
+    public string BgPath;
+
+    public bool IfNeedUnlock;
+
+    public int UnlockPrice;
+
+    public int LevelNum;
+
+    public int LevelExp;
+}

@@ -1,0 +1,24 @@
+// Host example: plays Unity's part for the scenes. Each builder creates a scene's root objects,
+// mostly from the game's own prefabs; no game logic lives here.
+using UnityEngine;
+
+public static class Scenes
+{
+    /// <summary>Instantiates a prefab as a scene object, under its own name.</summary>
+    public static GameObject Spawn(string prefab)
+    {
+        GameObject source = Resources.Load<GameObject>(prefab);
+        GameObject go = Object.Instantiate(source);
+        go.name = source.name;
+        return go;
+    }
+
+    public static void Register()
+    {
+        Engine.RegisterScene("LoadingScene", () =>
+        {
+            Spawn("Prefabs/MyGame");
+            Spawn("Prefabs/LoadingScene");
+        });
+    }
+}

@@ -1,0 +1,10 @@
+namespace ElbeLor.Pandora.Core.LinkDot
+{
+    public enum Direction
+    {
+        Up,
+        Down,
+        Left,
+        Right,
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace ElbeLor.Pandora.Core.RollTheBall
+{
+    public class CCamera : MonoBehaviour
+    {
+        protected virtual void Awake()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace ElbeLor.Pandora.Core.UI
+{
+    public class HomePageDlg : BaseMainSceneDialog
+    {
+        public RectTransform GameSelectorRect;
+    }
+}
