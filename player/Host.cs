@@ -48,7 +48,7 @@ public static class Host
                 Engine.Step();
                 return true;
             case "tree":
-                foreach (GameObject go in Engine.Objects.Where(g => g.activeInHierarchy)) Console.WriteLine(Describe(go));
+                foreach (GameObject go in Engine.Objects.Where(g => g.transform.parent == null)) Print(go.transform);
                 return true;
         }
         return false;
@@ -69,6 +69,13 @@ public static class Host
         if (kind == "up") go.GetComponent<IPointerUpHandler>()?.OnPointerUp(data);
         if (kind == "enter") go.GetComponent<IPointerEnterHandler>()?.OnPointerEnter(data);
         if (kind == "exit") go.GetComponent<IPointerExitHandler>()?.OnPointerExit(data);
+    }
+
+    static void Print(Transform t)
+    {
+        if (!t.gameObject.activeInHierarchy) return;
+        Console.WriteLine(Describe(t.gameObject));
+        for (int i = 0; i < t.childCount; i++) Print(t.GetChild(i));
     }
 
     static string Describe(GameObject go)

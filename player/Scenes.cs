@@ -20,5 +20,7 @@ public static class Scenes
             Spawn("Prefabs/MyGame");
             Spawn("Prefabs/LoadingScene");
         });
+        Engine.RegisterScene("MainScene", () => new GameObject("MainScene").AddComponent<MainSceneManager>());
+        Engine.RegisterScene("ChapterScene", () => new GameObject("ChapterScene").AddComponent<ElbeLor.Pandora.Core.UI.ChapterSceneManager>());
     }
 }

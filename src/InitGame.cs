@@ -32,6 +32,7 @@ public class InitGame : MonoBehaviour
         // Needs UserDataManager.Load to have run first, or the reset would be written to data that
         // hasn't loaded yet.
         UpdateTime();
+        UpdateGameVersionInfo();
     }
 
     // Use this for initialization
@@ -84,16 +85,17 @@ public class InitGame : MonoBehaviour
     IEnumerator AsyncLoad()
     {
         Transform myGameTransform = GameObject.Find("MyGame").transform;
+        DontDestroyOnLoad(myGameTransform.gameObject);
 
         //Initialize AD.
         ElbeLorAdManager.Instance.Init();
         
-        GameObject mainSceneUI = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/SceneUI/MainSceneUI"));
+        GameObject mainSceneUI = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/SceneUI/MainSceneUI"), myGameTransform);
         // Yields one frame between prefabs so the loading screen keeps animating.
         yield return null;
-        GameObject chapterSceneUI = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/SceneUI/ChapterSceneUI"));
+        GameObject chapterSceneUI = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/SceneUI/ChapterSceneUI"), myGameTransform);
         yield return null;
-        GameObject gameSceneUI = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/SceneUI/GameSceneUI"));
+        GameObject gameSceneUI = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/SceneUI/GameSceneUI"), myGameTransform);
         yield return null;
 
         // Create all of the dialogs when the game starts.

@@ -4,7 +4,8 @@ using UnityEngine;
 public static class Timer
 {
     /// <summary>
-    /// Calls back once after the delay, on a coroutine of the owner; it is dropped with the owner.
+    /// Calls back once after the delay (a zero delay waits one frame), on a coroutine of the owner;
+    /// it is dropped with the owner.
     /// </summary>
     public static Coroutine Schedule(MonoBehaviour owner, float delaySeconds, System.Action callback)
     {
@@ -13,10 +14,7 @@ public static class Timer
 
     static IEnumerator Wait(float delaySeconds, System.Action callback)
     {
-        if (delaySeconds > 0)
-        {
-            yield return new WaitForSeconds(delaySeconds);
-        }
+        yield return new WaitForSeconds(delaySeconds);
         callback();
     }
 }

@@ -9,7 +9,7 @@ public class ConfigTests
         Assert.Equal("Link Dot", GameConfigManager.GetPuzzleName(PuzzleType.LinkDot));
         Assert.Equal(3, GameConfigManager.GetChapterCount(PuzzleType.LinkDot));
         Assert.Equal(12, GameConfigManager.GetLevelCount(PuzzleType.LinkDot, 0));
-        Assert.Equal("Normal", GameConfigManager.GetChapterName(PuzzleType.Hexa, 1));
+        Assert.Equal("#normal", GameConfigManager.GetChapterName(PuzzleType.Hexa, 1));
         Assert.Equal(24, GameConfigManager.GetTotalLevelCount(PuzzleType.Hexa));
 
         Assert.Equal(3, StoreConfigManager.StoreConfigs[IAPItemType.Normal].Count);
@@ -19,7 +19,7 @@ public class ConfigTests
 
         Assert.Equal(200, GeneralConfig.InitialCoinNum);
         Assert.Equal(6, GeneralConfig.VideoLimits);
-        Assert.Equal("Easy", LanguageManager.GetString("easy"));
+        Assert.Equal("Easy", LanguageManager.GetString("#easy"));
         Assert.Equal("#no_such_key", LanguageManager.GetString("#no_such_key"));
         Assert.Equal(100, LevelConfigManager.GetRequiredExp(1));
         Assert.Equal(70, LevelConfigManager.GetLevelUpReward(2));

@@ -1,17 +1,43 @@
 using System;
 using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Unity starts the game once per process, so every test shares one loaded game.
+/// Unity starts the game once per process, so every test shares one game, started as the player
+/// starts it, from a save of 345 coins at player level 3.
 /// </summary>
 public class GameFixture
 {
+    public static readonly string SaveDir = Path.Combine(Path.GetTempPath(), "puzzlebox-tests-" + Guid.NewGuid().ToString("N"));
+
     public GameFixture()
     {
-        string dir = Path.Combine(Path.GetTempPath(), "puzzlebox-tests-" + Guid.NewGuid().ToString("N"));
-        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dir);
-        ConfigManager.Load();
+        Directory.CreateDirectory(SaveDir);
+        File.WriteAllText(Path.Combine(SaveDir, "userdata.json"), "{\"coin\":345,\"level\":3,\"exp\":50}");
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", SaveDir);
+        Scenes.Register();
+        SceneManager.LoadScene("LoadingScene");
+        Engine.Run(2f);
+    }
+
+    public static void Do(string command)
+    {
+        Assert.True(Host.Execute(command), command);
+    }
+
+    public static GameObject Find(string path)
+    {
+        GameObject go = Engine.Find(path);
+        Assert.True(go != null, "not found: " + path);
+        return go;
+    }
+
+    public static string Text(string path)
+    {
+        return Find(path).GetComponent<Text>().text;
     }
 }
 

@@ -112,6 +112,8 @@ namespace UnityEngine
 
         static Type FindType(string name)
         {
+            // The game's scripts, as Unity's Assembly-CSharp, may not be loaded yet.
+            try { Assembly.Load("PuzzleBox"); } catch (IOException) { }
             Type[] types = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic)
                 .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
                 .Where(t => typeof(Component).IsAssignableFrom(t) && (t.FullName == name || t.Name == name)).ToArray();

@@ -234,6 +234,8 @@ namespace UnityEngine
 
     public sealed class WaitForFixedUpdate : YieldInstruction { }
 
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+
     public class AsyncOperation : YieldInstruction
     {
         internal string scene;

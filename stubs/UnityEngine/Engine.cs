@@ -51,16 +51,22 @@ namespace UnityEngine
                 if (c.repeat >= 0) c.at += Math.Max(c.repeat, FrameTime); else invokes.Remove(c);
                 Call(c.owner, c.method);
             }
-            foreach (Coroutine co in coroutines.ToArray())
-            {
-                if (!co.owner || !co.owner.gameObject.activeInHierarchy) { coroutines.Remove(co); continue; }
-                if (co.Ready()) Advance(co);
-            }
+            RunCoroutines(false);
             Guard(() => Frame?.Invoke());
             Broadcast("LateUpdate");
+            RunCoroutines(true);
             foreach (var d in destroyQueue.ToArray())
                 if (d.Value <= Time.time + 1e-4f) { destroyQueue.Remove(d); DestroyNow(d.Key); }
             Input.EndFrame();
+        }
+
+        static void RunCoroutines(bool endOfFrame)
+        {
+            foreach (Coroutine co in coroutines.ToArray())
+            {
+                if (!co.owner || !co.owner.gameObject.activeInHierarchy) { coroutines.Remove(co); continue; }
+                if (co.EndOfFrame == endOfFrame && co.Ready()) Advance(co);
+            }
         }
 
         public static void Run(float seconds)
@@ -276,6 +282,8 @@ namespace UnityEngine
         internal bool done;
         object waitFor;
         float resumeAt;
+
+        internal bool EndOfFrame { get { return waitFor is WaitForEndOfFrame; } }
 
         internal void Wait(object current)
         {

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,9 +14,25 @@ namespace ElbeLor.Pandora.Core.UI
         /// </summary>
         public Image coinImg;
 
+        bool shown;
+
+        /// <summary>
+        /// Stays shown for the rest of the frame, so subclasses can still collect their widgets,
+        /// then hides unless its scene has shown it.
+        /// </summary>
         protected virtual void Awake()
         {
             ProcessTexts();
+            StartCoroutine(HideUnlessShown());
+        }
+
+        IEnumerator HideUnlessShown()
+        {
+            yield return new WaitForEndOfFrame();
+            if (!shown)
+            {
+                HideUI();
+            }
         }
 
         protected virtual void Start()
@@ -24,12 +41,14 @@ namespace ElbeLor.Pandora.Core.UI
 
         public virtual void ShowUI()
         {
+            shown = true;
             UpdateLanguage();
             gameObject.SetActive(true);
         }
 
         public void HideUI()
         {
+            shown = false;
             gameObject.SetActive(false);
         }
 

@@ -12,5 +12,7 @@ namespace ElbeLor.Pandora.Core.UI
         MainSettingsDlg,
         HowToLevelUpDlg,
         RateDlg,
+        FacebookLoginDlg,
+        InfoDlg,
     }
 }

@@ -1,0 +1,54 @@
+using ElbeLor.GameEngine.Common;
+using ElbeLor.Pandora.Core.UI;
+using UnityEngine;
+using Xunit;
+using static GameFixture;
+
+[Collection("Game")]
+public class MainMenuTests
+{
+    [Fact]
+    public void StartReachesTheMainMenuWithTheSavedCoinsAndLevel()
+    {
+        Assert.Equal("MainScene", Engine.ActiveScene);
+        Assert.Equal(SceneType.MainScene, SceneTransManager.Instance.currentScene);
+        Assert.Equal("345", Text("MainSceneUI/Header/CoinLabel/UserGold"));
+        Assert.Equal("3", Text("MainSceneUI/Header/LevelBadge/UserLevel"));
+        Assert.Null(Engine.Find("LoadingScene"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void NavButtonsSwitchPagesAndHighlightTheirTab()
+    {
+        Do("click Footer/Data/Normal");
+        Engine.Run(0.5f);
+        Assert.True(Find("Footer/Data/Selected").activeSelf);
+        Assert.Null(Engine.Find("Footer/Data/Normal"));
+        Transform totalRow = Find("DataDlg/MedalScroll/List").transform.GetChild(0);
+        Assert.Equal("0/7", totalRow.Find("Progress").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal(-720f * 3 - 360f, Find("MainSceneUI/Pages/Container").transform.localPosition.x, 1);
+
+        Do("click Footer/Home/Normal");
+        Engine.Run(0.5f);
+        Assert.True(Find("Footer/Home/Selected").activeSelf);
+        Assert.True(Find("Footer/Data/Normal").activeSelf);
+    }
+
+    [Fact]
+    public void BackKeyOpensTheQuitDialogOnlyWhenNoDialogShows()
+    {
+        DialogManager.Instance.ShowDialog(DialogType.MainSettingsDlg);
+        Do("key Escape");
+        Assert.Null(Engine.Find("Dialogs/QuitDlg"));
+        Do("click MainSettingsDlg/BtnClose");
+
+        bool quit = false;
+        System.Action onQuit = () => quit = true;
+        Application.Quitting += onQuit;
+        Do("key Escape");
+        Do("click QuitDlg/BtnConfirm");
+        Application.Quitting -= onQuit;
+        Assert.True(quit);
+    }
+}
