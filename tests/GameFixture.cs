@@ -23,6 +23,14 @@ public class GameFixture
         Engine.Run(2f);
     }
 
+    /// <summary>Closes any dialog and moves to the scene as the game does, with its fade.</summary>
+    public static void GoToScene(ElbeLor.GameEngine.Common.SceneType scene)
+    {
+        ElbeLor.Pandora.Core.UI.DialogManager.Instance.CloseAllDialogs();
+        ElbeLor.GameEngine.Common.SceneTransManager.Instance.TransTo(scene);
+        Engine.Run(1f);
+    }
+
     public static void Do(string command)
     {
         Assert.True(Host.Execute(command), command);

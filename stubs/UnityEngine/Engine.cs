@@ -267,11 +267,26 @@ namespace UnityEngine
             return (p == null ? "" : PathOf(p.gameObject)) + "/" + go.name.Replace("(Clone)", "");
         }
 
-        /// <summary>An active object by path of names ("A/B/C", "(Clone)" ignored), or by bare name.</summary>
+        /// <summary>
+        /// An active object by path of names ("A/B/C", "(Clone)" ignored), or by bare name; "B[2]"
+        /// is the third active child named B.
+        /// </summary>
         public static GameObject Find(string path)
         {
-            path = "/" + path.Trim('/');
-            return objects.FirstOrDefault(g => g.activeInHierarchy && PathOf(g).EndsWith(path));
+            string[] parts = path.Trim('/').Split('/');
+            return objects.FirstOrDefault(g => g.activeInHierarchy && Matches(g.transform, parts, parts.Length - 1));
+        }
+
+        static bool Matches(Transform t, string[] parts, int i)
+        {
+            if (i < 0) return true;
+            if (t == null) return false;
+            string part = parts[i], name = t.name.Replace("(Clone)", "");
+            int bracket = part.IndexOf('[');
+            if (bracket < 0) return name == part && Matches(t.parent, parts, i - 1);
+            if (name != part.Substring(0, bracket) || t.parent == null) return false;
+            var same = t.parent.children.Where(c => c.gameObject.activeSelf && c.name.Replace("(Clone)", "") == name).ToList();
+            return same.IndexOf(t) == int.Parse(part.Substring(bracket + 1).TrimEnd(']')) && Matches(t.parent, parts, i - 1);
         }
     }
 
