@@ -83,6 +83,8 @@ public static class Host
         string line = Engine.PathOf(go);
         Text text = go.GetComponent<Text>();
         if (text != null) line += " \"" + text.text + "\"";
+        SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
+        if (sprite != null && sprite.sprite != null) line += " {" + sprite.sprite.name + "}";
         Selectable widget = go.GetComponent<Selectable>();
         if (widget != null) line += widget.interactable && widget.enabled ? " [button]" : " [button, off]";
         return line;

@@ -1,0 +1,19 @@
+using ElbeLor.GameEngine.Common;
+
+namespace ElbeLor.Pandora.Core.UI
+{
+    /// <summary>
+    /// Scene manager of the puzzle scenes; their UI is GameSceneUIManager.
+    /// </summary>
+    public class GameSceneManager : BaseSceneManager
+    {
+        protected override void Awake()
+        {
+            sceneUI = GameSceneUIManager.Instance;
+
+            AudioManager.Instance.SetAudioMusicMute(!UserDataManager.Instance.GetService().musicEnabled);
+
+            SceneTransManager.Instance.currentSceneManager = this;
+        }
+    }
+}
