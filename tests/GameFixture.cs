@@ -31,6 +31,15 @@ public class GameFixture
         Engine.Run(1f);
     }
 
+    public static void OpenLinkDotLevel(int chapter, int level)
+    {
+        PuzzleManager.currentPuzzle = PuzzleType.LinkDot;
+        PuzzleManager.currentChapter = chapter;
+        PuzzleManager.currentLevel = level;
+        GoToScene(ElbeLor.GameEngine.Common.SceneType.LinkDot);
+        Assert.Equal("LinkDot", Engine.ActiveScene);
+    }
+
     public static void Do(string command)
     {
         Assert.True(Host.Execute(command), command);

@@ -14,15 +14,6 @@ public class LinkDotTests
 {
     static Board Board { get { return Board.Instance; } }
 
-    static void OpenLevel(int chapter, int level)
-    {
-        PuzzleManager.currentPuzzle = PuzzleType.LinkDot;
-        PuzzleManager.currentChapter = chapter;
-        PuzzleManager.currentLevel = level;
-        GoToScene(SceneType.LinkDot);
-        Assert.Equal("LinkDot", Engine.ActiveScene);
-    }
-
     static string Name(LinkDotCell cell)
     {
         return "Cell_" + cell.row + "_" + cell.col;
@@ -46,7 +37,7 @@ public class LinkDotTests
     public void SolvingALevelOpensTheWinDialogAndSavesProgress()
     {
         UserDataManager.Instance.GetChapterData(PuzzleType.LinkDot, 2).level = 0;
-        OpenLevel(2, 0);
+        OpenLinkDotLevel(2, 0);
         foreach (List<LinkDotCell> solution in Board.resultPaths)
         {
             Draw(solution);
@@ -64,7 +55,7 @@ public class LinkDotTests
     [Fact]
     public void TheFirstLevelsTutorialOnlyLetsItsPathStartAndStepsOnWhenItIsLinked()
     {
-        OpenLevel(0, 0);
+        OpenLinkDotLevel(0, 0);
         BaseTutorial tutorial = GameLogic.Instance.tutorial;
         Assert.NotNull(tutorial);
         Assert.False(Find("GameSceneUI/Footer/BtnHint").GetComponent<UnityEngine.UI.Button>().enabled);
@@ -85,7 +76,7 @@ public class LinkDotTests
     [Fact]
     public void CrossingHidesTheOtherPathUntilItsCellsAreFreeAgain()
     {
-        OpenLevel(1, 3);
+        OpenLinkDotLevel(1, 3);
         // A dot of one colour next to a plain cell of another colour's solution.
         var crossing = (from b in Enumerable.Range(0, Board.resultPaths.Length)
                         let dot = Board.resultPaths[b][0]
@@ -113,7 +104,7 @@ public class LinkDotTests
     [Fact]
     public void GoingBackOverTheOwnPathTrimsIt()
     {
-        OpenLevel(1, 4);
+        OpenLinkDotLevel(1, 4);
         List<LinkDotCell> solution = Board.resultPaths[0];
         Draw(solution.Take(4).ToList(), false);
         Do("mouse over " + Name(solution[1]));
@@ -130,7 +121,7 @@ public class LinkDotTests
         // A colour whose solution turns back beside itself can be linked by a shortcut.
         for (int level = 0; level < 12; level++)
         {
-            OpenLevel(1, level);
+            OpenLinkDotLevel(1, level);
             foreach (List<LinkDotCell> path in Board.resultPaths)
             {
                 for (int i = 0; i < path.Count; i++)
@@ -163,7 +154,7 @@ public class LinkDotTests
     [Fact]
     public void ReplayClearsEveryPath()
     {
-        OpenLevel(1, 5);
+        OpenLinkDotLevel(1, 5);
         Draw(Board.resultPaths[0]);
         Draw(Board.resultPaths[1].Take(3).ToList());
         Do("click GameSceneUI/Footer/BtnReplay");

@@ -1,4 +1,6 @@
 using System.Collections;
+using DG.Tweening;
+using ElbeLor.GameEngine.Common;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,6 +15,11 @@ namespace ElbeLor.Pandora.Core.UI
         /// The coin icon that reward coins fly to.
         /// </summary>
         public Image coinImg;
+
+        /// <summary>
+        /// The scene's coin count, counted up when reward coins land.
+        /// </summary>
+        public Text coinText;
 
         bool shown;
 
@@ -52,9 +59,15 @@ namespace ElbeLor.Pandora.Core.UI
             gameObject.SetActive(false);
         }
 
+        /// <summary>
+        /// Called as reward coins land, before they are added to the saved total.
+        /// </summary>
         public void ShowAddCoinAnim(int amount)
         {
-            Debug.Log("Add coin " + amount);
+            int shown = UserDataManager.Instance.GetService().coin;
+            DOTween.Kill(coinText);
+            DOTween.To(() => shown, x => shown = x, shown + amount, 0.5f).SetTarget(coinText)
+                .OnUpdate(() => coinText.text = shown.ToString());
         }
     }
 }
