@@ -21,7 +21,14 @@ public class GameFixture
         Scenes.Register();
         SceneManager.LoadScene("LoadingScene");
         Engine.Run(2f);
+        StartScene = Engine.ActiveScene;
+        StartGold = Text("MainSceneUI/Header/CoinLabel/UserGold");
+        StartLevel = Text("MainSceneUI/Header/LevelBadge/UserLevel");
+        StartErrors = string.Join("\n", Engine.Errors);
     }
+
+    /// <summary>What the player saw once the game had started.</summary>
+    public static string StartScene, StartGold, StartLevel, StartErrors;
 
     /// <summary>Closes any dialog and moves to the scene as the game does, with its fade.</summary>
     public static void GoToScene(ElbeLor.GameEngine.Common.SceneType scene)

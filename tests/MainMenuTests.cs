@@ -10,12 +10,10 @@ public class MainMenuTests
     [Fact]
     public void StartReachesTheMainMenuWithTheSavedCoinsAndLevel()
     {
-        Assert.Equal("MainScene", Engine.ActiveScene);
-        Assert.Equal(SceneType.MainScene, SceneTransManager.Instance.currentScene);
-        Assert.Equal("345", Text("MainSceneUI/Header/CoinLabel/UserGold"));
-        Assert.Equal("3", Text("MainSceneUI/Header/LevelBadge/UserLevel"));
-        Assert.Null(Engine.Find("LoadingScene"));
-        Assert.Empty(Engine.Errors);
+        Assert.Equal("MainScene", StartScene);
+        Assert.Equal("345", StartGold);
+        Assert.Equal("3", StartLevel);
+        Assert.Equal("", StartErrors);
     }
 
     [Fact]

@@ -213,6 +213,7 @@ namespace UnityEngine
         [Obsolete] public Color startColor { get; set; }
     }
 
+    [Serializable]
     public class RectOffset
     {
         public int left, right, top, bottom;

@@ -48,6 +48,11 @@ namespace UnityEngine
             if (obj) Engine.QueueDestroy(obj, Time.time + t);
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
+        }
+
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;

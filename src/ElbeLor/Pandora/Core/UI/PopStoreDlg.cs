@@ -5,5 +5,15 @@ namespace ElbeLor.Pandora.Core.UI
     /// </summary>
     public class PopStoreDlg : BaseDialog
     {
+        public StoreList storeList;
+
+        /// <summary>
+        /// The list was built when the dialog was created; it is brought up to date on each show.
+        /// </summary>
+        public override void Show()
+        {
+            base.Show();
+            storeList.UpdateList();
+        }
     }
 }
