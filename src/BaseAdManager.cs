@@ -1,3 +1,5 @@
+using ElbeLor.GameEngine.Common;
+using ElbeLor.Pandora.Core.UI;
 using UnityEngine;
 
 /// <summary>
@@ -17,13 +19,28 @@ public abstract class BaseAdManager : MonoBehaviour
     public abstract bool IsRewardVideoLoaded();
     public abstract bool IsBannerLoaded();
 
+    /// <summary>
+    /// A watched video takes one from the day's allowance and flies VideoRewardMin to
+    /// VideoRewardMax coins to the current scene's coin icon.
+    /// </summary>
     protected void GiveVideoReward()
     {
-        Debug.Log(GetType().Name + " video reward");
+        UserDataManager.Instance.GetService().videoLeft--;
+        int reward = Random.Range(GeneralConfig.VideoRewardMin, GeneralConfig.VideoRewardMax + 1);
+        Debug.Log(GetType().Name + " video reward " + reward);
+        BaseUIManager sceneUI = SceneTransManager.Instance.currentSceneManager.sceneUI;
+        TopCanvasManager.Instance.ShowRewardCoin(Vector3.zero, sceneUI.coinImg.transform.position, 0, reward, 3, EventID.UserDataChanged, sceneUI.coinImg.gameObject, true);
     }
 
+    /// <summary>
+    /// Saves the allowance and shows it in the stores.
+    /// </summary>
     protected void RewardVideoClosed()
     {
-        Debug.Log(GetType().Name + " video closed");
+        UserDataManager.Instance.Save();
+        foreach (StoreList list in FindObjectsOfType<StoreList>())
+        {
+            list.UpdateList();
+        }
     }
 }

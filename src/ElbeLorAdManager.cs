@@ -1,9 +1,12 @@
+using System.Collections;
 using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
+using UnityEngine.Networking;
 
 /// <summary>
-/// Mediates between the game and the ad adapters: each request goes to the first adapter that has
-/// that ad loaded.
+/// Mediates between the game and the ad adapters: each request goes to the first adapter, in the
+/// order of the server's ad weights, that has that ad loaded.
 /// </summary>
 public class ElbeLorAdManager : MonoBehaviour
 {
@@ -25,10 +28,39 @@ public class ElbeLorAdManager : MonoBehaviour
         instance = this;
     }
 
+    /// <summary>
+    /// Starts in the fixed order Admob, AppLovin, Chartboost, then reorders by weight, heaviest
+    /// first, once ad_weight.json answers, e.g. {"admob":3,"applovin":2,"chartboost":1}.
+    /// </summary>
     public void Init()
     {
         adManagers = new List<BaseAdManager> { AdmobManager.Instance, AppLoveinManager.Instance, ChartBoostManager.Instance };
         adManagers.RemoveAll(m => m == null);
+        StartCoroutine(LoadAdWeights());
+    }
+
+    IEnumerator LoadAdWeights()
+    {
+        UnityWebRequest www = UnityWebRequest.Get(NetworkConfig.GetAdWeightURL);
+        yield return www.SendWebRequest();
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            Debug.Log("ad weight: " + www.error);
+            yield break;
+        }
+        try
+        {
+            JObject weights = JObject.Parse(www.downloadHandler.text);
+            var names = new Dictionary<BaseAdManager, string> { { AdmobManager.Instance, "admob" }, { AppLoveinManager.Instance, "applovin" }, { ChartBoostManager.Instance, "chartboost" } };
+            List<BaseAdManager> ordered = new List<BaseAdManager>(adManagers);
+            ordered.Sort((a, b) => ((int?)weights[names[b]] ?? 0).CompareTo((int?)weights[names[a]] ?? 0));
+            adManagers = ordered;
+            Debug.Log("ad order: " + string.Join(", ", adManagers.ConvertAll(m => names[m])));
+        }
+        catch (Newtonsoft.Json.JsonException ex)
+        {
+            Debug.Log("ad weight: " + ex.Message);
+        }
     }
 
     public void RequestBanner()
