@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using ChartboostSDK;
 using ElbeLor.GameEngine.Common;
 using UnityEngine;
@@ -71,13 +69,7 @@ public class AdTests
         Engine.Run(1f);
         string seed = Path.Combine(SaveDir, "seed.json");
         File.WriteAllText(seed, "{\"ad_weight\":{\"admob\":1,\"applovin\":2,\"chartboost\":3},\"scores\":[]}");
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        var server = new GameServer(seed);
-        server.Start(port);
-        Environment.SetEnvironmentVariable("WEB_REQUEST_BASE", "http://127.0.0.1:" + port);
+        GameServer server = StartServer(seed);
         try
         {
             ElbeLorAdManager.Instance.Init();
@@ -88,8 +80,7 @@ public class AdTests
         }
         finally
         {
-            Environment.SetEnvironmentVariable("WEB_REQUEST_BASE", null);
-            server.Stop();
+            StopServer(server);
         }
 
         Engine.Run(1f);

@@ -47,6 +47,25 @@ public class GameFixture
         Assert.Equal("LinkDot", Engine.ActiveScene);
     }
 
+    /// <summary>Starts the game server stand-in on a free loopback port and points the game at it.</summary>
+    public static GameServer StartServer(string seedFile)
+    {
+        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        var server = new GameServer(seedFile);
+        server.Start(port);
+        Environment.SetEnvironmentVariable("WEB_REQUEST_BASE", "http://127.0.0.1:" + port);
+        return server;
+    }
+
+    public static void StopServer(GameServer server)
+    {
+        Environment.SetEnvironmentVariable("WEB_REQUEST_BASE", null);
+        server.Stop();
+    }
+
     public static void Do(string command)
     {
         Assert.True(Host.Execute(command), command);

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Newtonsoft.Json;
+using ElbeLor.Pandora.Core;
 
 namespace ElbeLor.GameEngine.Common
 {
@@ -48,10 +49,17 @@ namespace ElbeLor.GameEngine.Common
             Debug.Log("User data loaded: coin " + userData.coin + " level " + userData.level + " session " + userData.sessionCount);
         }
 
+        /// <summary>
+        /// Writes the save file and, while logged in to Facebook, the cloud save.
+        /// </summary>
         public void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, JsonConvert.SerializeObject(userData));
+            if (FacebookUtilities.Instance && FacebookUtilities.Instance.CheckFacebookLogin())
+            {
+                ServerManager.Instance.SaveUserData(userData);
+            }
         }
 
         public void SetUserData(UserData data)

@@ -185,6 +185,14 @@ namespace ElbeLor.Pandora.Core.UI
 				friendListItems.Add(item);
 				newItem.transform.SetParent(FriendListTransform, false);
             }
+
+			foreach (UserInfo info in FacebookUtilities.Instance.inviteUserInfos)
+			{
+				GameObject newItem = Instantiate(InviteFriendListItemPrefab, InviteFriendListTransform);
+				InviteFriendItem item = newItem.GetComponent<InviteFriendItem>();
+				item.UpdateInfo(info);
+				inviteFiendItems.Add(item);
+			}
 		}
 
 		/// <summary>
@@ -319,7 +327,7 @@ namespace ElbeLor.Pandora.Core.UI
 
 			for (int i = 0; i < inviteFiendItems.Count; i++)
 			{
-				Destroy(friendListItems[i].gameObject);
+				Destroy(inviteFiendItems[i].gameObject);
 			}
 			inviteFiendItems.Clear();
 		}
