@@ -86,7 +86,9 @@ public static class Host
         SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
         if (sprite != null && sprite.sprite != null) line += " {" + sprite.sprite.name + "}";
         Selectable widget = go.GetComponent<Selectable>();
-        if (widget != null) line += widget.interactable && widget.enabled ? " [button]" : " [button, off]";
+        if (widget is InputField input) line += " [input \"" + input.text + "\"]";
+        else if (widget is Toggle toggle) line += toggle.isOn ? " [on]" : " [off]";
+        else if (widget != null) line += widget.interactable && widget.enabled ? " [button]" : " [button, off]";
         return line;
     }
 }

@@ -21,6 +21,8 @@ public static class Scenes
             Spawn("Prefabs/LoadingScene");
         });
         Engine.RegisterScene("MainScene", () => new GameObject("MainScene").AddComponent<MainSceneManager>());
+        Engine.RegisterScene("LinkDotEditor", () => Spawn("Prefabs/Editor/LinkDotEditor"));
+        Engine.RegisterScene("SodokuEditor", () => Spawn("Prefabs/Editor/SodokuEditor"));
         Engine.RegisterScene("LinkDot", () => Spawn("Prefabs/LinkDot/LinkDot"));
         Engine.RegisterScene("ChapterScene", () => new GameObject("ChapterScene").AddComponent<ElbeLor.Pandora.Core.UI.ChapterSceneManager>());
     }

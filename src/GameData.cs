@@ -85,7 +85,7 @@ public class GameData
         linkedLines = new int[ElbeLor.Pandora.Core.LinkDot.Board.Instance.paths.Length + 1];
     }
 
-    private void InitDots()
+    public void InitDots()
     {
         for (int i = 0; i < 10; ++i)
         {

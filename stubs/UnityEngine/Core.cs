@@ -93,7 +93,7 @@ namespace UnityEngine
             if (file == null) return null;
             string ext = Path.GetExtension(file).ToLowerInvariant();
             bool component = typeof(Component).IsAssignableFrom(type);
-            string key = file + "|" + (type == typeof(Sprite) ? "sprite" : component ? "GameObject" : "");
+            string key = file + "|" + File.GetLastWriteTimeUtc(file).Ticks + "|" + (type == typeof(Sprite) ? "sprite" : component ? "GameObject" : "");
             if (!loaded.TryGetValue(key, out Object asset))
             {
                 string name = Path.GetFileNameWithoutExtension(file);

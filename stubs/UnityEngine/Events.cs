@@ -32,10 +32,10 @@ namespace UnityEngine.Events
                 int argCount = call.hasArg ? 1 : dynamicArgs.Length;
                 foreach (object r in receivers)
                 {
-                    MethodInfo m = r.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-                        .FirstOrDefault(x => x.Name == call.method && x.GetParameters().Length == argCount);
+                    MethodInfo[] named = r.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).Where(x => x.Name == call.method).ToArray();
+                    MethodInfo m = named.FirstOrDefault(x => x.GetParameters().Length == argCount) ?? named.FirstOrDefault(x => x.GetParameters().Length == 0);
                     if (m == null) continue;
-                    object[] args = call.hasArg ? new[] { Convert.ChangeType(call.arg, m.GetParameters()[0].ParameterType) } : dynamicArgs;
+                    object[] args = m.GetParameters().Length == 0 ? new object[0] : call.hasArg ? new[] { Convert.ChangeType(call.arg, m.GetParameters()[0].ParameterType) } : dynamicArgs;
                     Engine.Guard(() => m.Invoke(r, args.Length == 0 ? null : args));
                     break;
                 }
