@@ -24,6 +24,8 @@ public static class Scenes
         Engine.RegisterScene("LinkDotEditor", () => Spawn("Prefabs/Editor/LinkDotEditor"));
         Engine.RegisterScene("SodokuEditor", () => Spawn("Prefabs/Editor/SodokuEditor"));
         Engine.RegisterScene("LinkDot", () => Spawn("Prefabs/LinkDot/LinkDot"));
+        Engine.RegisterScene("Hexa", () => Spawn("Prefabs/Hexa/Hexa"));
+        Engine.RegisterScene("RollTheBall", () => Spawn("Prefabs/RollTheBall/RollTheBall"));
         Engine.RegisterScene("ChapterScene", () => new GameObject("ChapterScene").AddComponent<ElbeLor.Pandora.Core.UI.ChapterSceneManager>());
     }
 }

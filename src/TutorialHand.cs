@@ -20,7 +20,7 @@ public class TutorialHand : MonoBehaviour
         DOTween.Kill(transform);
         gameObject.SetActive(true);
         float position = 0;
-        DOTween.To(() => position, x =>
+        DOSetter<float> place = x =>
         {
             position = x;
             int i = Mathf.Min(Mathf.FloorToInt(x), path.Length - 2);
@@ -33,7 +33,9 @@ public class TutorialHand : MonoBehaviour
             {
                 transform.position = point;
             }
-        }, Mathf.Max(path.Length - 1, 0), MoveTime * Mathf.Max(path.Length - 1, 1))
+        };
+        place(0);
+        DOTween.To(() => position, place, Mathf.Max(path.Length - 1, 0), MoveTime * Mathf.Max(path.Length - 1, 1))
             .SetTarget(transform).SetEase(Ease.Linear).SetLoops(-1, LoopType.Restart);
     }
 }

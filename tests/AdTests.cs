@@ -15,7 +15,7 @@ public class AdTests
     public void WatchingARewardVideoAddsCoinsTakesOneVideoAndStartsTheCooldown()
     {
         GoToScene(SceneType.MainScene);
-        UserDataManager.Instance.GetChapterData(PuzzleType.Hexa, 0).level = GeneralConfig.RewardVideoStartLevel;
+        UserDataManager.Instance.GetChapterData(PuzzleType.LinkDot, 0).level = GeneralConfig.RewardVideoStartLevel;
         Data.videoLeft = 3;
         int coins = Data.coin;
         Do("click Footer/Store/Normal");
@@ -41,11 +41,11 @@ public class AdTests
         }
         Data.removeAdPurchased = false;
         Data.videoLeft = 1;
-        UserDataManager.Instance.GetChapterData(PuzzleType.Hexa, 0).level = GeneralConfig.InterstitalStartLevel;
+        UserDataManager.Instance.GetChapterData(PuzzleType.LinkDot, 0).level = GeneralConfig.InterstitalStartLevel;
         Assert.False(GameAdManager.IsShowInterstitial());
         Assert.False(GameAdManager.IsShowRewardVideo());
 
-        UserDataManager.Instance.GetChapterData(PuzzleType.Hexa, 0).level = GeneralConfig.RewardVideoStartLevel;
+        UserDataManager.Instance.GetChapterData(PuzzleType.LinkDot, 0).level = GeneralConfig.RewardVideoStartLevel;
         Engine.Run(31f);
         Assert.True(GameAdManager.IsShowInterstitial());
         Assert.True(GameAdManager.IsShowRewardVideo());

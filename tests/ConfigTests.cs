@@ -9,8 +9,8 @@ public class ConfigTests
         Assert.Equal("Link Dot", GameConfigManager.GetPuzzleName(PuzzleType.LinkDot));
         Assert.Equal(3, GameConfigManager.GetChapterCount(PuzzleType.LinkDot));
         Assert.Equal(12, GameConfigManager.GetLevelCount(PuzzleType.LinkDot, 0));
-        Assert.Equal("#normal", GameConfigManager.GetChapterName(PuzzleType.Hexa, 1));
-        Assert.Equal(24, GameConfigManager.GetTotalLevelCount(PuzzleType.Hexa));
+        Assert.Equal("#normal", GameConfigManager.GetChapterName(PuzzleType.LinkDot, 1));
+        Assert.Equal(1, GameConfigManager.GetTotalLevelCount(PuzzleType.Hexa));
 
         Assert.Equal(3, StoreConfigManager.StoreConfigs[IAPItemType.Normal].Count);
         Assert.Equal(LabelType.BestValue, StoreConfigManager.StoreConfigs[IAPItemType.Normal][2].Label);

@@ -123,7 +123,7 @@ public class FacebookTests : IClassFixture<ServerFixture>
     {
         Connect();
         Data.coin = 4321;
-        UserDataManager.Instance.GetChapterData(PuzzleType.Hexa, 1).level = 7;
+        UserDataManager.Instance.GetChapterData(PuzzleType.LinkDot, 1).level = 7;
         UserDataManager.Instance.Save();
         Engine.Run(1f);
 
@@ -134,6 +134,6 @@ public class FacebookTests : IClassFixture<ServerFixture>
         Engine.Run(1f);
 
         Assert.Equal(4321, Data.coin);
-        Assert.Equal(7, UserDataManager.Instance.GetProgress(PuzzleType.Hexa, 1));
+        Assert.Equal(7, UserDataManager.Instance.GetProgress(PuzzleType.LinkDot, 1));
     }
 }

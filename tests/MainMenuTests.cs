@@ -24,7 +24,7 @@ public class MainMenuTests
         Assert.True(Find("Footer/Data/Selected").activeSelf);
         Assert.Null(Engine.Find("Footer/Data/Normal"));
         Transform totalRow = Find("DataDlg/MedalScroll/List").transform.GetChild(0);
-        Assert.Equal(PuzzleManager.GetTotalMedal() + "/7", totalRow.Find("Progress").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal(PuzzleManager.GetTotalMedal() + "/5", totalRow.Find("Progress").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal(-720f * 3 - 360f, Find("MainSceneUI/Pages/Container").transform.localPosition.x, 1);
 
         Do("click Footer/Home/Normal");
