@@ -89,7 +89,7 @@ public class EditorTests
             Do("pointer enter Cell_1_1");
             Do("pointer up Cell_1_1");
             Assert.Empty(LinkDotEditor.Instance.flows[1]);
-            Assert.False(LinkDotEditor.Instance.usedColors.Contains(1));
+            Assert.DoesNotContain(1, LinkDotEditor.Instance.usedColors);
             Assert.Null(Engine.Find("Cell_1_0/EditorLink"));
 
             Do("pointer down Cell_1_0");
