@@ -110,15 +110,18 @@ namespace UnityEngine
             return go;
         }
 
+        static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+
         static Type FindType(string name)
         {
+            if (types.TryGetValue(name, out Type known)) return known;
             // The game's scripts, as Unity's Assembly-CSharp, may not be loaded yet.
             try { Assembly.Load("PuzzleBox"); } catch (IOException) { }
-            Type[] types = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic)
+            Type[] found = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic)
                 .SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
                 .Where(t => typeof(Component).IsAssignableFrom(t) && (t.FullName == name || t.Name == name)).ToArray();
-            if (types.Length == 0) throw new ArgumentException("Prefab names an unknown component type " + name);
-            return types.FirstOrDefault(t => t.FullName == name) ?? types[0];
+            if (found.Length == 0) throw new ArgumentException("Prefab names an unknown component type " + name);
+            return types[name] = found.FirstOrDefault(t => t.FullName == name) ?? found[0];
         }
 
         static void SetMember(Component component, string name, JToken value, GameObject root)

@@ -69,7 +69,7 @@ namespace ElbeLor.Pandora.Core.LinkDot
                     cell.resultColor = color;
                     resultPaths[color].Add(cell);
                 }
-                foreach (LinkDotCell dot in new[] { resultPaths[color][0], resultPaths[color][resultPaths[color].Count - 1] })
+                foreach (LinkDotCell dot in Dots(color))
                 {
                     dot.isDot = true;
                     dot.color = color;
@@ -85,6 +85,14 @@ namespace ElbeLor.Pandora.Core.LinkDot
             data.pickColor = -1;
             data.isHolding = false;
             data.showHintCount = 0;
+        }
+
+        /// <summary>
+        /// The colour's two dots: the ends of its solution path.
+        /// </summary>
+        LinkDotCell[] Dots(int color)
+        {
+            return new[] { resultPaths[color][0], resultPaths[color][resultPaths[color].Count - 1] };
         }
 
         static bool Adjacent(BaseCell a, BaseCell b)
@@ -119,7 +127,7 @@ namespace ElbeLor.Pandora.Core.LinkDot
 
         public void DotPairPunch(int color)
         {
-            foreach (LinkDotCell dot in new[] { resultPaths[color][0], resultPaths[color][resultPaths[color].Count - 1] })
+            foreach (LinkDotCell dot in Dots(color))
             {
                 dot.transform.DOKill();
                 dot.transform.localScale = Vector3.one;
@@ -384,8 +392,10 @@ namespace ElbeLor.Pandora.Core.LinkDot
             {
                 cell.locked = true;
             }
-            resultPaths[color][0].AddStar();
-            Last(color).AddStar();
+            foreach (LinkDotCell dot in Dots(color))
+            {
+                dot.AddStar();
+            }
             data.pickColor = -1;
             OnPathLinked(color);
         }
