@@ -37,6 +37,7 @@ public class LinkDotTests
     public void SolvingALevelOpensTheWinDialogAndSavesProgress()
     {
         UserDataManager.Instance.GetChapterData(PuzzleType.LinkDot, 2).level = 0;
+        UserDataManager.Instance.GetService().exp = 0;
         OpenLinkDotLevel(2, 0);
         foreach (List<LinkDotCell> solution in Board.resultPaths)
         {
@@ -49,7 +50,7 @@ public class LinkDotTests
         Assert.Equal(PuzzleState.FirstWin, PuzzleManager.currentPuzzleState);
         JObject save = JObject.Parse(File.ReadAllText(Path.Combine(SaveDir, "userdata.json")));
         Assert.Equal(1, (int)save["puzzles"]["LinkDot"]["chapters"][2]["level"]);
-        Assert.Equal(3 * 10, (int)save["exp"] - 50);
+        Assert.Equal(3 * 10, (int)save["exp"]);
     }
 
     [Fact]

@@ -40,40 +40,76 @@ public class TutorialTests
         }
     }
 
-    static void AssertFinishing(BaseTutorial tutorial)
+    static void Drag(string tile, string target)
     {
-        tutorial.FinishTutorial();
+        Do("mouse down " + tile);
+        Do("mouse over " + target);
+        Do("mouse up " + target);
+    }
+
+    /// <summary>The last step's drag ends the tutorial and wins the level.</summary>
+    static void AssertFinishedAndWon(BaseTutorial tutorial)
+    {
+        Engine.Run(1f);
         Assert.True(Find("GameSceneUI/Footer/BtnReplay").GetComponent<Button>().enabled);
         Assert.False(tutorial.hand.gameObject.activeSelf);
+        Assert.True(Find("Dialogs/GameWinDlg").activeSelf);
+        Assert.Equal(1, UserDataManager.Instance.GetProgress(PuzzleManager.currentPuzzle, 0));
     }
 
     [Fact]
-    public void TheHexaTutorialShowsEachPieceOntoItsSlots()
+    public void TheHexaTutorialIsPlayedByDraggingEachPieceOntoItsSlots()
     {
         BaseTutorial tutorial = OpenFirstLevel(PuzzleType.Hexa, SceneType.Hexa);
         TileRegion region = TileRegion.instance;
         AssertHandMoves(tutorial, region.pieces[0].tiles[2].transform.position, region.slots[new Vector2(4, 3)].transform.position);
         Assert.True(Find("Hexa/Slot_3_4/Hint").activeSelf);
 
-        tutorial.ProcessToNextStep();
+        Drag("Piece_0/Tile_2", "Slot_4_3");
+        Assert.Equal(region.slots[new Vector2(3, 4)].transform.position, Find("Piece_0/Tile_1").transform.position);
         AssertHandMoves(tutorial, region.pieces[1].tiles[2].transform.position, region.slots[new Vector2(4, 1)].transform.position);
         Assert.Null(Engine.Find("Hexa/Slot_3_4/Hint"));
         Assert.True(Find("Hexa/Slot_4_2/Hint").activeSelf);
-        AssertFinishing(tutorial);
+
+        Drag("Piece_1/Tile_2", "Slot_4_1");
+        Drag("Piece_2/Tile_3", "Slot_1_1");
+        AssertFinishedAndWon(tutorial);
     }
 
     [Fact]
-    public void TheRollTheBallTutorialShowsEachSlideWithItsArrow()
+    public void TheRollTheBallTutorialIsPlayedBySlidingEachTileAndLinksStartToEnd()
     {
         BaseTutorial tutorial = OpenFirstLevel(PuzzleType.RollTheBall, SceneType.RollTheBall);
         var board = ElbeLor.Pandora.Core.RollTheBall.Board.instance;
         var rollTutorial = (ElbeLor.Pandora.Core.RollTheBall.RollTheBallTutorial)tutorial;
-        AssertHandMoves(tutorial, board.tileMap[new Vector3(1, 1, 0)].transform.position, board.tileMap[new Vector3(1, 0, 0)].transform.position);
+        AssertHandMoves(tutorial, Find("Tile_1_1").transform.position, Find("Tile_1_2").transform.position);
         Assert.Equal(Vector3.Lerp(tutorial.startPos, tutorial.endPos, 0.5f), rollTutorial.Arrow.transform.position);
 
-        tutorial.ProcessToNextStep();
-        AssertHandMoves(tutorial, board.tileMap[new Vector3(3, 1, 0)].transform.position, board.tileMap[new Vector3(2, 1, 0)].transform.position);
-        Assert.Equal(board.tileMap[new Vector3(2, 1, 0)].transform.position, rollTutorial.DotLine.transform.position);
-        AssertFinishing(tutorial);
+        Drag("Tile_1_1", "Tile_1_2");
+        Assert.Equal("vertical", board.tileMap[new Vector3(1, 2, 0)].GetComponent<SpriteRenderer>().sprite.name);
+        Assert.False(GameSceneUIManagerLogic().isComplete);
+        AssertHandMoves(tutorial, Find("Tile_2_1").transform.position, Find("Tile_1_1").transform.position);
+        Assert.Equal(board.tileMap[new Vector3(1, 1, 0)].transform.position, rollTutorial.DotLine.transform.position);
+
+        Drag("Tile_2_1", "Tile_1_1");
+        AssertFinishedAndWon(tutorial);
+    }
+
+    [Fact]
+    public void ADropOffTheTutorialsMoveChangesNothing()
+    {
+        BaseTutorial tutorial = OpenFirstLevel(PuzzleType.Hexa, SceneType.Hexa);
+        Vector3 tray = Find("Piece_0").transform.position;
+        Drag("Piece_0/Tile_0", "Slot_4_3");
+        Drag("Piece_1/Tile_2", "Slot_4_1");
+        Assert.Equal(tray, Find("Piece_0").transform.position);
+        Assert.Equal(0, tutorial.currentStep);
+
+        tutorial = OpenFirstLevel(PuzzleType.RollTheBall, SceneType.RollTheBall);
+        Drag("Tile_1_3", "Tile_1_2");
+        Drag("Tile_2_1", "Tile_1_2");
+        Assert.Equal("start", Find("Tile_1_3").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("vertical", Find("Tile_1_1").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal(0, tutorial.currentStep);
     }
 }

@@ -1,4 +1,5 @@
 using ElbeLor.GameEngine.Common;
+using ElbeLor.Pandora.Core.UI;
 using UnityEngine;
 
 namespace ElbeLor.Pandora.Core
@@ -37,6 +38,40 @@ namespace ElbeLor.Pandora.Core
             {
                 PuzzleManager.currentPuzzleState = PuzzleState.RepeatWin;
             }
+        }
+
+        /// <summary>
+        /// True while the tutorial shows and is not finished.
+        /// </summary>
+        public bool InTutorial()
+        {
+            return tutorial && !tutorial.isFinished;
+        }
+
+        /// <summary>
+        /// The tutorial's step is done: the next step shows, or the last one ends the tutorial.
+        /// </summary>
+        public void TutorialStepDone()
+        {
+            if (tutorial.currentStep + 1 < tutorial.maxStep)
+            {
+                tutorial.ProcessToNextStep();
+            }
+            else
+            {
+                tutorial.FinishTutorial();
+            }
+        }
+
+        /// <summary>
+        /// As in Link Dot, the win dialog and its sound come half a second after the win.
+        /// </summary>
+        protected void ShowWinDialog()
+        {
+            Timer.Schedule(this, 0.5f, () => {
+                DialogManager.Instance.ShowDialog(DialogType.GameWinDlg, false);
+                AudioManager.Instance.PlayAudioEffect("level_clear", false);
+            });
         }
 
         public abstract void ShowHint();

@@ -25,6 +25,12 @@ namespace ElbeLor.Pandora.Core.Hexa
             }
         }
 
+        public override void OnComplete()
+        {
+            base.OnComplete();
+            ShowWinDialog();
+        }
+
         public override void ShowHint()
         {
             TileRegion.instance.ShowHint(TileRegion.instance.pieces[hintedPieces], true);

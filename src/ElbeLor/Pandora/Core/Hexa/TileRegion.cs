@@ -11,6 +11,7 @@ namespace ElbeLor.Pandora.Core.Hexa
     {
         public List<GameObject> tiles = new List<GameObject>();
         public List<Vector2> targets = new List<Vector2>();
+        public bool placed;
     }
 
     /// <summary>
@@ -31,6 +32,7 @@ namespace ElbeLor.Pandora.Core.Hexa
         void Awake()
         {
             instance = this;
+            DragTile.Dropped = Drop;
         }
 
         static Vector3 Position(Vector2 coordinate)
@@ -72,6 +74,32 @@ namespace ElbeLor.Pandora.Core.Hexa
                     piece.targets.Add(target);
                 }
                 pieces.Add(piece);
+            }
+        }
+
+        /// <summary>
+        /// A piece dropped so that the grabbed tile lies on its own slot moves onto its slots and
+        /// stays; any other drop leaves it in the tray. While the tutorial runs only the step's
+        /// piece fits. Placing the last piece wins the level.
+        /// </summary>
+        void Drop(GameObject grabbed, GameObject over)
+        {
+            BaseGameLogic logic = GetComponent<BaseGameLogic>();
+            int i = pieces.FindIndex(p => p.tiles.Contains(grabbed));
+            if (i < 0 || pieces[i].placed || logic.isComplete || (logic.InTutorial() && i != logic.tutorial.currentStep))
+                return;
+            if (slots[pieces[i].targets[pieces[i].tiles.IndexOf(grabbed)]] != over)
+                return;
+            Debug.Log("piece " + i + " placed");
+            pieces[i].placed = true;
+            grabbed.transform.parent.localPosition = Position(pieces[i].targets[0]);
+            if (logic.InTutorial())
+            {
+                logic.TutorialStepDone();
+            }
+            if (pieces.TrueForAll(p => p.placed))
+            {
+                logic.OnComplete();
             }
         }
 

@@ -234,17 +234,9 @@ namespace ElbeLor.Pandora.Core.LinkDot
         {
             pathLinked[color] = true;
             AddPathBg(color);
-            BaseTutorial tutorial = GameLogic.Instance.tutorial;
-            if (tutorial && !tutorial.isFinished && color == tutorial.currentStep)
+            if (GameLogic.Instance.InTutorial() && color == GameLogic.Instance.tutorial.currentStep)
             {
-                if (tutorial.currentStep + 1 < tutorial.maxStep)
-                {
-                    tutorial.ProcessToNextStep();
-                }
-                else
-                {
-                    tutorial.FinishTutorial();
-                }
+                GameLogic.Instance.TutorialStepDone();
             }
             GameLogic.Instance.CheckWin();
         }

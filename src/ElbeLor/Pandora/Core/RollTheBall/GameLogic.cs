@@ -23,6 +23,12 @@ namespace ElbeLor.Pandora.Core.RollTheBall
             }
         }
 
+        public override void OnComplete()
+        {
+            base.OnComplete();
+            ShowWinDialog();
+        }
+
         public override void ShowHint()
         {
         }
