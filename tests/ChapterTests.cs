@@ -62,4 +62,35 @@ public class ChapterTests
         Engine.Run(1f);
         Assert.Equal("MainScene", Engine.ActiveScene);
     }
+
+    [Fact]
+    public void TheHomePageOpensTheChapterListAfterSelectLevel()
+    {
+        OpenLinkDotLevel(1, 0);
+        Do("click GameSceneUI/Header/BtnPause");
+        Do("click GameSettingDlg/BtnSelectLevel");
+        Engine.Run(1f);
+        Assert.True(Shown("ChapterContainer/LevelNode"));
+
+        OpenLinkDotChapters(0);
+        Assert.True(Shown("ChapterContainer/ChapterNode"));
+        Assert.False(Shown("ChapterContainer/LevelNode"));
+    }
+
+    [Fact]
+    public void OneBackFromTheChapterListAfterALevelReachesTheMainMenu()
+    {
+        OpenLinkDotChapters(3);
+        Do("click BasicScroll/List/ChapterItem[1]");
+        Do("click Grid/LevelItem[1]");
+        Engine.Run(1f);
+        Do("click GameSceneUI/Header/BtnPause");
+        Do("click GameSettingDlg/BtnHome");
+        Engine.Run(1f);
+
+        OpenLinkDotChapters(3);
+        Do("click ChapterSceneUI/Header/BtnBack");
+        Engine.Run(1f);
+        Assert.Equal("MainScene", Engine.ActiveScene);
+    }
 }

@@ -62,12 +62,14 @@ public class GameSceneTests
         Assert.Equal(3, UserDataManager.Instance.GetProgress(PuzzleType.LinkDot, 1));
         Assert.Equal(20, Data.exp);
         Assert.Equal("25% of the chapter done", Text("GameWinDlg/LevelClear/Progress"));
+        Assert.Null(Engine.Find("GameWinDlg/Box/BoxImage"));
 
         Do("click GameWinDlg/LevelClear/BtnLevel");
         Engine.Run(1f);
         Assert.Equal(3, PuzzleManager.currentLevel);
         Assert.Equal("Normal - 4", Text("GameSceneUI/Header/LevelText"));
         Assert.Equal(100, Data.coin);
+        Assert.False(DialogManager.Instance.IsDialogShowing());
     }
 
     [Fact]
@@ -82,13 +84,19 @@ public class GameSceneTests
     }
 
     [Fact]
-    public void ALevelUpKeepsTheSurplusExperience()
+    public void ALevelUpKeepsTheSurplusExperienceAndItsBoxPaysOnce()
     {
         Data.level = 1;
         Data.exp = 95;
+        Data.coin = 100;
         Win(4, 4);
         Assert.Equal(2, Data.level);
         Assert.Equal(15, Data.exp);
+
+        Do("click GameWinDlg/Box/BoxImage");
+        Engine.Run(3f);
+        Assert.Equal(100 + LevelConfigManager.GetLevelUpReward(2), Data.coin);
+        Assert.Null(Engine.Find("GameWinDlg/Box/BoxImage"));
     }
 
     [Fact]

@@ -78,6 +78,7 @@ namespace ElbeLor.Pandora.Core.UI
 
             LevelNode.SetActive(false);
             ChapterNode.SetActive(true);
+            currentNode = ChapterNodeIndex;
 
             ChapterSceneUIManager.Instance.puzzleName.gameObject.SetActive(true);
             ChapterSceneUIManager.Instance.chapterName.gameObject.SetActive(false);
@@ -156,6 +157,7 @@ namespace ElbeLor.Pandora.Core.UI
 
             LevelNode.SetActive(true);
             ChapterNode.SetActive(false);
+            currentNode = LevelNodeIndex;
 
             ChapterSceneUIManager.Instance.chapterName.gameObject.SetActive(true);
             ChapterSceneUIManager.Instance.UpdateDifficultyText();

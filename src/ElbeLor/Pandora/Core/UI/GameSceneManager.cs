@@ -15,5 +15,14 @@ namespace ElbeLor.Pandora.Core.UI
 
             SceneTransManager.Instance.currentSceneManager = this;
         }
+
+        /// <summary>
+        /// Leaving the level closes its dialogs.
+        /// </summary>
+        protected override void OnDisable()
+        {
+            base.OnDisable();
+            DialogManager.Instance.CloseAllDialogs();
+        }
     }
 }

@@ -88,6 +88,8 @@ namespace ElbeLor.Pandora.Core.UI {
 
 			transform.SetAsLastSibling ();
 			_ifShowLevelUpReward = false;
+			BoxImage.gameObject.SetActive (false);
+			BoxImageOpen.gameObject.SetActive (false);
 			// Destroy tutorial ui
 			if (GameSceneUIManager.Instance.gameLogic.tutorial != null) {
 				Destroy (GameSceneUIManager.Instance.gameLogic.tutorial);
@@ -210,6 +212,7 @@ namespace ElbeLor.Pandora.Core.UI {
 					// ani2 level number +1
 					// ani3 progress empty and progress filled to post level exp ratio
 					Debug.Log ("level up");
+					BoxImage.gameObject.SetActive (true);
 
 					// At most one level-up per win; any surplus above the next level's requirement
 					// is kept as experience without another check.

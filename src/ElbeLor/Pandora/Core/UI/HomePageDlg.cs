@@ -45,6 +45,7 @@ namespace ElbeLor.Pandora.Core.UI
         {
             AudioManager.Instance.PlayAudioEffect("button_click", false);
             PuzzleManager.currentPuzzle = type;
+            GlobalVariables.ShowChapterList = 0;
             SceneTransManager.Instance.TransTo(SceneType.ChapterScene);
         }
     }
