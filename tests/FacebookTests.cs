@@ -102,7 +102,7 @@ public class FacebookTests : IClassFixture<ServerFixture>
     }
 
     [Fact]
-    public void CollectingAnInboxGiftAddsItsCoinsAndClearsTheBadge()
+    public void CollectingAnInboxGiftAddsItsCoinsOnceAcrossRestarts()
     {
         Connect();
         Engine.Run(1f);
@@ -116,10 +116,15 @@ public class FacebookTests : IClassFixture<ServerFixture>
         Assert.Equal(100 + GeneralConfig.SendCoinsNum, Data.coin);
         Assert.Null(Engine.Find("Footer/Inbox/Normal/MessageBg"));
         Assert.Null(Engine.Find("InboxDlg/List/InboxItem"));
+
+        string restarted = Restart("wait 2\nclick Footer/Inbox/Normal\nwait 1\ntree\n");
+        Assert.Contains("FriendListItem", restarted);
+        Assert.Contains("Footer/Inbox/Selected", restarted);
+        Assert.DoesNotContain("InboxItem", restarted);
     }
 
     [Fact]
-    public void TheCloudSaveComesBackAfterTheLocalSaveIsLost()
+    public async System.Threading.Tasks.Task TheCloudSaveComesBackAfterTheLocalSaveIsLostAndTheLoginLastsAcrossRestarts()
     {
         Connect();
         Data.coin = 4321;
@@ -135,5 +140,12 @@ public class FacebookTests : IClassFixture<ServerFixture>
 
         Assert.Equal(4321, Data.coin);
         Assert.Equal(7, UserDataManager.Instance.GetProgress(PuzzleType.LinkDot, 1));
+
+        UserDataManager.Instance.Save();
+        int sessions = Data.sessionCount;
+        string restarted = Restart("wait 2\nclick Footer/Friends/Normal\nwait 1\ntree\npause\nwait 1\n");
+        Assert.Contains("FriendListItem/Name \"Kim Friend\"", restarted);
+        string cloud = await new System.Net.Http.HttpClient().GetStringAsync(Environment.GetEnvironmentVariable("WEB_REQUEST_BASE") + "/get_data.php?id=1000");
+        Assert.Equal(sessions + 1, (int)Newtonsoft.Json.Linq.JObject.Parse(cloud)["sessionCount"]);
     }
 }

@@ -66,6 +66,21 @@ public class GameFixture
         server.Stop();
     }
 
+    /// <summary>Starts the game again in a process of its own on this device (same save folder and
+    /// settings), types the commands and returns what it printed.</summary>
+    public static string Restart(string commands)
+    {
+        var start = new System.Diagnostics.ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll")) { RedirectStandardInput = true, RedirectStandardOutput = true };
+        using (var player = System.Diagnostics.Process.Start(start))
+        {
+            player.StandardInput.Write(commands);
+            player.StandardInput.Close();
+            string output = player.StandardOutput.ReadToEnd();
+            player.WaitForExit();
+            return output;
+        }
+    }
+
     public static void Do(string command)
     {
         Assert.True(Host.Execute(command), command);

@@ -1,6 +1,8 @@
 // Stand-in for the Facebook SDK (Facebook.Unity), a sign-in service: login always succeeds as the
 // user of a graph file (FACEBOOK_GRAPH, else graph.json beside the program), the Graph API answers
-// from that file, and app requests are logged and kept. Results arrive a frame later.
+// from that file, and app requests are logged and kept. Results arrive a frame later. As the SDK
+// keeps its token on the device, the login and the requests deleted last across starts, in
+// facebook.json under Application.persistentDataPath.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -31,8 +33,8 @@ namespace Facebook.Unity
 
     public class AccessToken
     {
-        public static AccessToken CurrentAccessToken { get; internal set; }
-        public string UserId { get; internal set; }
+        public static AccessToken CurrentAccessToken { get { return FB.IsLoggedIn ? new AccessToken { UserId = FB.UserId } : null; } }
+        public string UserId { get; private set; }
     }
 
     public static class FB
@@ -44,11 +46,32 @@ namespace Facebook.Unity
             public IEnumerable<string> To { get; set; }
         }
 
-        static JObject graph;
+        static JObject graph, device;
         /// <summary>Every app request sent, as the server would keep them.</summary>
         public static readonly List<JObject> SentRequests = new List<JObject>();
 
-        public static bool IsLoggedIn { get; private set; }
+        public static bool IsLoggedIn { get { return UserId != null; } }
+
+        internal static string UserId { get { return (string)Device["user"]; } }
+
+        static string DeviceFile { get { return Path.Combine(Application.persistentDataPath, "facebook.json"); } }
+
+        static JObject Device
+        {
+            get
+            {
+                if (device == null)
+                {
+                    device = File.Exists(DeviceFile) ? JObject.Parse(File.ReadAllText(DeviceFile)) : new JObject { ["deleted"] = new JArray() };
+                }
+                return device;
+            }
+        }
+
+        static void SaveDevice()
+        {
+            File.WriteAllText(DeviceFile, Device.ToString(Formatting.None));
+        }
 
         static JObject Graph
         {
@@ -58,6 +81,10 @@ namespace Facebook.Unity
                 {
                     string file = Environment.GetEnvironmentVariable("FACEBOOK_GRAPH") ?? Path.Combine(Application.dataPath, "graph.json");
                     graph = JObject.Parse(File.ReadAllText(file));
+                    foreach (JToken request in graph["apprequests"].Where(r => Device["deleted"].Any(id => (string)id == (string)r["id"])).ToList())
+                    {
+                        request.Remove();
+                    }
                 }
                 return graph;
             }
@@ -70,9 +97,9 @@ namespace Facebook.Unity
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
-            IsLoggedIn = true;
-            AccessToken.CurrentAccessToken = new AccessToken { UserId = (string)Graph["me"]["id"] };
-            Debug.Log("Facebook login as " + AccessToken.CurrentAccessToken.UserId);
+            Device["user"] = Graph["me"]["id"];
+            SaveDevice();
+            Debug.Log("Facebook login as " + UserId);
             Answer(callback, new Result { RawResult = "{\"access_token\":\"stand-in\"}" });
         }
 
@@ -88,7 +115,12 @@ namespace Facebook.Unity
             else if (method == HttpMethod.DELETE)
             {
                 JToken request = Graph["apprequests"].FirstOrDefault(r => (string)r["id"] == path);
-                request?.Remove();
+                if (request != null)
+                {
+                    request.Remove();
+                    ((JArray)Device["deleted"]).Add(path);
+                    SaveDevice();
+                }
                 result.RawResult = "{\"success\":" + (request != null ? "true" : "false") + "}";
             }
             else if (path == "me") result.RawResult = Graph["me"].ToString(Formatting.None);

@@ -152,7 +152,7 @@ namespace ElbeLor.Pandora.Core
                 me.medal = PuzzleManager.GetTotalMedal();
             }
             sortedUserInfos = userInfos.Values.OrderByDescending(u => u.level).ThenByDescending(u => u.medal).ToList();
-            if (FriendDlg.Instance)
+            if (FriendDlg.Instance && FriendDlg.Instance.gameObject.activeInHierarchy)
             {
                 FriendDlg.Instance.InitLists();
             }
