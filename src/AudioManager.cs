@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class AudioManager : MonoBehaviour
 {
-    static AudioManager instance;
+    private static AudioManager instance;
 
     public AudioSource musicSource;
     public AudioSource effectSource;

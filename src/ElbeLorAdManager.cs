@@ -10,7 +10,7 @@ using UnityEngine.Networking;
 /// </summary>
 public class ElbeLorAdManager : MonoBehaviour
 {
-    static ElbeLorAdManager instance;
+    private static ElbeLorAdManager instance;
 
     public bool showResumeInterstitial = true;
     public bool bannerActive;

@@ -11,7 +11,7 @@ using UnityEngine.UI;
 /// </summary>
 public class LinkDotEditor : MonoBehaviour
 {
-    static LinkDotEditor instance;
+    private static LinkDotEditor instance;
 
     public InputField chapterInput;
     public InputField levelInput;

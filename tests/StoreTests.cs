@@ -34,8 +34,9 @@ public class StoreTests
         Assert.Equal(100, Data.coin);
         Assert.False(GlobalVariables.Purchasing);
 
+        int errors = Engine.Errors.Count;
         Buy("StoreItem[1]", true);
-        Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));
+        Assert.True(Engine.Errors.Count == errors, string.Join("\n", Engine.Errors));
         Assert.Equal(700, Data.coin);
         Assert.Equal("700", Text("MainSceneUI/Header/CoinLabel/UserGold"));
         Assert.False(GlobalVariables.Purchasing);

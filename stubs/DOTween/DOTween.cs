@@ -14,7 +14,7 @@ namespace DG.Tweening
 
     public enum Ease { Linear, InQuad, OutQuad, OutBack }
     public enum LoopType { Restart, Yoyo, Incremental }
-    public enum RotateMode { Fast, LocalAxisAdd }
+    public enum RotateMode { LocalAxisAdd }
 
     public abstract class Tween
     {
@@ -211,11 +211,9 @@ namespace DG.Tweening
             return t.DOScale(new Vector3(endValue, endValue, endValue), duration);
         }
 
-        public static Tweener DORotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+        public static Tweener DORotate(this Transform t, Vector3 endValue, float duration, RotateMode mode)
         {
-            if (mode == RotateMode.LocalAxisAdd)
-                return DOTween.Vector(t, () => t.localEulerAngles, v => t.localEulerAngles = v, f => f + endValue, duration);
-            return DOTween.Vector(t, () => t.eulerAngles, v => t.eulerAngles = v, f => endValue, duration);
+            return DOTween.Vector(t, () => t.localEulerAngles, v => t.localEulerAngles = v, f => f + endValue, duration);
         }
 
         public static Tweener DOPunchRotation(this Transform t, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1)

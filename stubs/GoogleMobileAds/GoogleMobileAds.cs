@@ -19,18 +19,14 @@ namespace GoogleMobileAds.Api
         public static readonly AdSize SmartBanner = new AdSize();
     }
 
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Bottom }
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
         public string Message { get; set; }
     }
 
-    public class Reward : EventArgs
-    {
-        public string Type { get; set; }
-        public double Amount { get; set; }
-    }
+    public class Reward : EventArgs { }
 
     public abstract class AdBase
     {
@@ -84,7 +80,7 @@ namespace GoogleMobileAds.Api
 
         public void Show()
         {
-            if (loaded) Open(() => { Raise(OnAdStarted); OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 }); });
+            if (loaded) Open(() => { Raise(OnAdStarted); OnAdRewarded?.Invoke(this, new Reward()); });
         }
     }
 }

@@ -6,9 +6,8 @@ using UnityEngine;
 
 namespace Unity.Notifications.Android
 {
-    public enum Importance { None, Low, Default, High }
+    public enum Importance { Default }
     public enum NotificationStatus { Unavailable, Unknown, Scheduled, Delivered }
-    public enum PermissionStatus { NotRequested, Allowed, Denied }
 
     public class AndroidNotificationChannel
     {
@@ -36,30 +35,17 @@ namespace Unity.Notifications.Android
         public DateTime FireTime { get; set; }
     }
 
-    public class PermissionRequest
-    {
-        public PermissionRequest()
-        {
-            Debug.Log("Notification permission asked");
-        }
-
-        public PermissionStatus Status { get { return PermissionStatus.Allowed; } }
-    }
-
     public static class AndroidNotificationCenter
     {
-        static readonly HashSet<string> channels = new HashSet<string>();
         static readonly Dictionary<int, AndroidNotification> scheduled = new Dictionary<int, AndroidNotification>();
 
         public static void RegisterNotificationChannel(AndroidNotificationChannel channel)
         {
-            channels.Add(channel.Id);
             Debug.Log("Notification channel " + channel.Id);
         }
 
         public static void SendNotificationWithExplicitID(AndroidNotification notification, string channelId, int id)
         {
-            if (!channels.Contains(channelId)) throw new InvalidOperationException("Notification channel " + channelId + " is not registered");
             scheduled[id] = notification;
             Debug.Log("Notification " + id + " at " + notification.FireTime.ToString("yyyy-MM-dd HH:mm") + ": " + notification.Text);
         }

@@ -45,7 +45,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject source, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(source.name, true) { tag = source.tag, layer = source.layer };
+            var go = new GameObject(source.name, true) { tag = source.tag };
             go.SetActive(source.activeSelf);
             map[source] = go;
             foreach (Component c in source.components) map[c] = c is Transform && c.GetType() == go.transform.GetType() ? go.transform : go.AddRaw(c.GetType());

@@ -9,7 +9,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get; internal set; }
-        public static float deltaTime { get { return Engine.FrameTime; } }
         public static float fixedDeltaTime { get { return Engine.FrameTime; } }
         public static float fixedTime { get { return time; } }
         public static float realtimeSinceStartup { get { return time; } }
@@ -18,12 +17,11 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(Line(message)); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + Line(message)); }
         public static void LogError(object message) { Console.WriteLine("Error: " + Line(message)); }
         static string Line(object message) { return (message ?? "Null").ToString().Replace("\r", "").Replace("\n", " "); }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32 }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     public static class Input
     {
@@ -140,13 +138,12 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
         public Rect textureRect { get; private set; }
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
             if (rect.width == 0 && texture != null) rect = new Rect(Vector2.zero, new Vector2(texture.width, texture.height));
-            return new Sprite { texture = texture, textureRect = rect, name = texture?.name };
+            return new Sprite { textureRect = rect, name = texture?.name };
         }
     }
 
@@ -158,10 +155,8 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop, mute;
-        public float volume = 1f;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; Debug.Log("Play audio " + (clip ? clip.name : "none")); }
-        public void PlayOneShot(AudioClip c) { Debug.Log("Play audio " + (c ? c.name : "none")); }
         public void Stop() { isPlaying = false; }
     }
 

@@ -25,7 +25,6 @@ namespace UnityEngine
         /// <summary>Exceptions that Unity would have logged and survived, in order.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
         public static string ActiveScene = "";
-        public static int FrameCount;
 
         public static IEnumerable<GameObject> Objects { get { return objects.ToArray(); } }
 
@@ -37,7 +36,6 @@ namespace UnityEngine
 
         public static void Step()
         {
-            FrameCount++;
             Time.time += FrameTime;
             foreach (AsyncOperation op in sceneLoads.ToArray()) op.Progress();
             foreach (Action a in nextFrame.ToArray()) { nextFrame.Remove(a); Guard(a); }
@@ -48,12 +46,11 @@ namespace UnityEngine
             {
                 if (!invokes.Contains(c) || c.at > Time.time + 1e-4f) continue;
                 if (!c.owner) { invokes.Remove(c); continue; }
-                if (c.repeat >= 0) c.at += Math.Max(c.repeat, FrameTime); else invokes.Remove(c);
+                c.at += Math.Max(c.repeat, FrameTime);
                 Call(c.owner, c.method);
             }
             RunCoroutines(false);
             Guard(() => Frame?.Invoke());
-            Broadcast("LateUpdate");
             RunCoroutines(true);
             foreach (var d in destroyQueue.ToArray())
                 if (d.Value <= Time.time + 1e-4f) { destroyQueue.Remove(d); DestroyNow(d.Key); }
@@ -200,9 +197,9 @@ namespace UnityEngine
             invokes.Add(new InvokeCall { owner = owner, method = method, at = Time.time + time, repeat = repeat });
         }
 
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        internal static void CancelInvoke(MonoBehaviour owner)
         {
-            invokes.RemoveAll(c => c.owner == owner && (method == null || c.method == method));
+            invokes.RemoveAll(c => c.owner == owner);
         }
 
         internal static void QueueDestroy(Object obj, float at)

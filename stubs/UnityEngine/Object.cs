@@ -67,13 +67,10 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(string type) { return go.GetComponent(type); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public void SendMessage(string methodName, object value = null) { go.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -85,8 +82,6 @@ namespace UnityEngine
             get { return m_Enabled; }
             set { m_Enabled = value; if (go != null) Engine.Refresh(this); }
         }
-
-        public bool isActiveAndEnabled { get { return m_Enabled && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -94,11 +89,8 @@ namespace UnityEngine
         internal bool awoken, started, enabledState;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
+        public void CancelInvoke() { Engine.CancelInvoke(this); }
         public static void print(object message) { Debug.Log(message); }
     }
 
@@ -109,7 +101,6 @@ namespace UnityEngine
         [SerializeField] bool m_Active = true;
 
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
 
@@ -224,12 +215,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return parent == null ? localEulerAngles : parent.eulerAngles + localEulerAngles; }
-            set { localEulerAngles = parent == null ? value : value - parent.eulerAngles; }
-        }
-
         public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
         public Transform root { get { return parent == null ? this : parent.root; } }
         public int childCount { get { return children.Count; } }
@@ -245,8 +230,6 @@ namespace UnityEngine
             }
             return t;
         }
-
-        public void SetParent(Transform p) { SetParent(p, true); }
 
         public void SetParent(Transform p, bool worldPositionStays)
         {
@@ -270,7 +253,6 @@ namespace UnityEngine
 
         public void SetAsFirstSibling() { Move(0); }
         public void SetAsLastSibling() { Move(parent == null ? 0 : parent.children.Count - 1); }
-        public int GetSiblingIndex() { return parent == null ? 0 : parent.children.IndexOf(this); }
 
         void Move(int index)
         {

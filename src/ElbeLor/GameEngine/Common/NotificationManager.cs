@@ -15,7 +15,6 @@ namespace ElbeLor.GameEngine.Common
 
         public static void RegisterForNotification()
         {
-            new PermissionRequest();
             RegisterChannel();
         }
 
@@ -26,10 +25,6 @@ namespace ElbeLor.GameEngine.Common
 
         public static void RegisterNotifications()
         {
-            if (!UserDataManager.Instance.GetService().notificationEnabled)
-            {
-                return;
-            }
             RegisterChannel();
             DateTime now = DateTime.Now;
             Schedule(NotificationConfig.RemindPlayNotificationID, LanguageManager.GetString("#notify_play"), now.AddSeconds(Constants.OneDaySecs));

@@ -69,7 +69,7 @@ namespace ElbeLor.GameEngine.Common
         }
 
         /// <summary>
-        /// Progress of one Basic chapter, created unlocked at level 0 the first time it is asked for.
+        /// Progress of one Basic chapter, created at level 0 the first time it is asked for.
         /// </summary>
         public ChapterData GetChapterData(PuzzleType puzzleType, int chapter)
         {
@@ -87,7 +87,6 @@ namespace ElbeLor.GameEngine.Common
                 for (int i = oldLength; i <= chapter; i++)
                 {
                     puzzle.chapters[i] = new ChapterData();
-                    puzzle.chapters[i].unlocked = true;
                 }
             }
             return puzzle.chapters[chapter];

@@ -17,7 +17,7 @@ namespace ElbeLor.Pandora.Core
     /// </summary>
     public class FacebookUtilities : MonoBehaviour
     {
-        static FacebookUtilities instance;
+        private static FacebookUtilities instance;
 
         public List<UserInfo> sortedUserInfos = new List<UserInfo>();
         public Dictionary<string, UserInfo> userInfos = new Dictionary<string, UserInfo>();

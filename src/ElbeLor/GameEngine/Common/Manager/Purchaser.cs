@@ -9,7 +9,7 @@ namespace ElbeLor.GameEngine.Common.Manager.Manager
     /// </summary>
     public class Purchaser : MonoBehaviour, IStoreListener
     {
-        static Purchaser instance;
+        private static Purchaser instance;
 
         IStoreController controller;
 

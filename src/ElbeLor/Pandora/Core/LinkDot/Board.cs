@@ -13,7 +13,7 @@ namespace ElbeLor.Pandora.Core.LinkDot
     /// </summary>
     public class Board : MonoBehaviour
     {
-        static Board instance;
+        private static Board instance;
 
         public GameObject LinkDotCellPrefab;
         public LinkDotCell[,] cells;

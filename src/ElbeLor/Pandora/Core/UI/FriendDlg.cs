@@ -128,7 +128,7 @@ namespace ElbeLor.Pandora.Core.UI
 
 		/// <summary>
 		/// Rebuilds the ranked list from sortedUserInfos, so that list must already be sorted;
-		/// position i becomes rank i + 1.
+		/// position i becomes rank i + 1. Then builds the invite rows from inviteUserInfos.
 		/// </summary>
 		public void InitLists ()
 		{

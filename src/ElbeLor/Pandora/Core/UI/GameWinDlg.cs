@@ -56,6 +56,7 @@ namespace ElbeLor.Pandora.Core.UI {
 		{
 			base.Awake ();
 			instance = this;
+			coinBgNode.gameObject.SetActive (false);
 			shareLinkFail = new UnityEngine.Events.UnityAction (ShareLinkFail);
 			shareLinkSucc = new UnityEngine.Events.UnityAction (ShareLinkSucc);
 			nextLevelAction = new UnityEngine.Events.UnityAction (GoToNextLevel);
@@ -331,7 +332,6 @@ namespace ElbeLor.Pandora.Core.UI {
 		protected override void Start () {
 			base.Start ();
 			animators = GetComponentsInChildren<Animator> ();
-			coinBgNode.gameObject.SetActive (false);
 		}
 
 

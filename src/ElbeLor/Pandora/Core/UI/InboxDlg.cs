@@ -12,7 +12,7 @@ namespace ElbeLor.Pandora.Core.UI
     /// </summary>
     public class InboxDlg : BaseMainSceneDialog
     {
-        static InboxDlg instance;
+        private static InboxDlg instance;
 
         public GameObject InboxItemPrefab;
         public Transform ListTransform;

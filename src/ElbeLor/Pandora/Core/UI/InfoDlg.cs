@@ -4,7 +4,7 @@ namespace ElbeLor.Pandora.Core.UI
 {
     public class InfoDlg : BaseDialog
     {
-        static InfoDlg instance;
+        private static InfoDlg instance;
 
         public Text TextInfo;
 

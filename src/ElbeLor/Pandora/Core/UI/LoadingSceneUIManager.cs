@@ -2,7 +2,7 @@ namespace ElbeLor.Pandora.Core.UI
 {
     public class LoadingSceneUIManager : BaseUIManager
     {
-        static LoadingSceneUIManager instance;
+        private static LoadingSceneUIManager instance;
 
         public static LoadingSceneUIManager Instance
         {
