@@ -29,6 +29,7 @@ public class AppLoveinManager : BaseAdManager
     //Banner
     public override void RequestBanner()
     {
+        ShowBanner();
     }
 
     //Inter
@@ -129,7 +130,7 @@ public class AppLoveinManager : BaseAdManager
 
     public override bool IsBannerLoaded()
     {
-        // Always true, although RequestBanner does nothing here.
+        // Always true: RequestBanner shows the banner, which the plugin loads itself.
         return true;    
     }
 }

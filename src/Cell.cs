@@ -112,7 +112,10 @@ public class Cell : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IP
     {
         Debug.Log("OnPointerUp");
         Debug.Log("LinkDotEditor.Instance.flowCount " + LinkDotEditor.Instance.flowCount);
-        if (LinkDotEditor.Instance.currentDot != -1 && LinkDotEditor.Instance.drawing)
+        // The flow is in progress from its first cell until it is kept or dropped, also after a
+        // taken cell has stopped the drawing.
+        List<Cell> flow = LinkDotEditor.Instance.flowCount < LinkDotEditor.Instance.flows.Length ? LinkDotEditor.Instance.flows[LinkDotEditor.Instance.flowCount] : null;
+        if (LinkDotEditor.Instance.currentDot != -1 && flow != null && flow.Count > 0)
         {
             // Flows of 1 or 2 cells are thrown away. A kept flow gets the end dot on its last
             // cell, moves on to the next flow slot and locks its color button.

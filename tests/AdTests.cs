@@ -64,6 +64,20 @@ public class AdTests
     }
 
     [Fact]
+    public void TheRewardVideoCooldownLastsThirtySecondsAfterAChartboostVideoReportsItsCloseTwice()
+    {
+        GoToScene(SceneType.MainScene);
+        Engine.Run(30f);
+        ChartBoostManager.Instance.ShowRewardVideo();
+        Engine.Run(1f);
+        Assert.False(TimeManager.Instance.IsRewardVideoAvailable());
+        Engine.Run(26f);
+        Assert.False(TimeManager.Instance.IsRewardVideoAvailable());
+        Engine.Run(3f);
+        Assert.True(TimeManager.Instance.IsRewardVideoAvailable());
+    }
+
+    [Fact]
     public void AdsGoToTheHeaviestNetworkOfTheServersWeightsElseAdmobFirst()
     {
         Engine.Run(1f);

@@ -111,4 +111,30 @@ public class EditorTests
             File.WriteAllText(file, shipped);
         }
     }
+
+    [Fact]
+    public void AFlowCutByATakenCellIsKeptFromThreeCellsAndDroppedBelow()
+    {
+        OpenEditor("LinkDotEditor");
+        Do("click Dots/Dot0");
+        Do("pointer down Cell_0_0");
+        Do("pointer enter Cell_0_1");
+        Do("pointer enter Cell_0_2");
+        Do("pointer up Cell_0_2");
+
+        Do("click Dots/Dot1");
+        Do("pointer down Cell_1_1");
+        Do("pointer enter Cell_0_1");
+        Do("pointer up Cell_0_1");
+        Assert.Null(Engine.Find("Cell_1_1/EditorLink"));
+        Assert.True(Find("Dots/Dot1").GetComponent<Button>().interactable);
+
+        Do("pointer down Cell_1_0");
+        Do("pointer enter Cell_1_1");
+        Do("pointer enter Cell_1_2");
+        Do("pointer enter Cell_0_2");
+        Do("pointer up Cell_0_2");
+        Assert.False(Find("Dots/Dot1").GetComponent<Button>().interactable);
+        Assert.Equal(new[] { "Cell_1_0", "Cell_1_1", "Cell_1_2" }, LinkDotEditor.Instance.flows[1].Select(c => c.name));
+    }
 }

@@ -23,7 +23,7 @@ public static class AppLovin
     public static bool HasPreloadedInterstitial() { return interstitial; }
     public static void LoadRewardedInterstitial(string zoneId) { rewarded = true; Send("LOADEDREWARDED"); }
     public static bool IsIncentInterstitialReady(string zoneId) { return rewarded; }
-    public static void ShowAd(float x, float y) { Send("DISPLAYEDBANNER"); }
+    public static void ShowAd(float x, float y) { Debug.Log("AppLovin banner shown"); Send("DISPLAYEDBANNER"); }
 
     public static void ShowInterstitial()
     {

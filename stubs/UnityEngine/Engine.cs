@@ -177,7 +177,13 @@ namespace UnityEngine
 
         internal static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (Coroutine co in coroutines.Where(c => c.owner == owner).ToArray()) { coroutines.Remove(co); co.done = true; }
+            foreach (Coroutine co in coroutines.Where(c => c.owner == owner).ToArray()) StopCoroutine(co);
+        }
+
+        internal static void StopCoroutine(Coroutine co)
+        {
+            coroutines.Remove(co);
+            co.done = true;
         }
 
         static void Advance(Coroutine co)

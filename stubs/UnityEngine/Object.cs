@@ -89,6 +89,7 @@ namespace UnityEngine
         internal bool awoken, started, enabledState;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
+        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(routine); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Engine.CancelInvoke(this); }
         public static void print(object message) { Debug.Log(message); }

@@ -12,6 +12,7 @@ namespace ElbeLor.GameEngine.Common
     {
         private int _interstitialCD;
         private int _rewardVideoCD;
+        private Coroutine _interstitialTimer, _rewardVideoTimer;
 
         private static TimeManager _instance;
 
@@ -31,7 +32,12 @@ namespace ElbeLor.GameEngine.Common
         public void StartInterstitialTimer()
         {
             _interstitialCD = 30;
-            StartCoroutine(Timer());
+            // A restart replaces the running countdown, so only one counts the seconds.
+            if (_interstitialTimer != null)
+            {
+                StopCoroutine(_interstitialTimer);
+            }
+            _interstitialTimer = StartCoroutine(Timer());
         }
 
         /// <summary>
@@ -50,7 +56,11 @@ namespace ElbeLor.GameEngine.Common
         public void StartRewardTimer()
         {
             _rewardVideoCD = 30;
-            StartCoroutine(RewardVideoTimer());
+            if (_rewardVideoTimer != null)
+            {
+                StopCoroutine(_rewardVideoTimer);
+            }
+            _rewardVideoTimer = StartCoroutine(RewardVideoTimer());
         }
 
         IEnumerator RewardVideoTimer()
