@@ -1,5 +1,4 @@
 using ElbeLor.GameEngine.Common;
-using ElbeLor.Pandora.Core.UI;
 using UnityEngine;
 
 namespace ElbeLor.Pandora.Core
@@ -61,17 +60,6 @@ namespace ElbeLor.Pandora.Core
             {
                 tutorial.FinishTutorial();
             }
-        }
-
-        /// <summary>
-        /// As in Link Dot, the win dialog and its sound come half a second after the win.
-        /// </summary>
-        protected void ShowWinDialog()
-        {
-            Timer.Schedule(this, 0.5f, () => {
-                DialogManager.Instance.ShowDialog(DialogType.GameWinDlg, false);
-                AudioManager.Instance.PlayAudioEffect("level_clear", false);
-            });
         }
 
         public abstract void ShowHint();

@@ -1,34 +1,15 @@
-using ElbeLor.Pandora.Core.UI;
-
 namespace ElbeLor.Pandora.Core.Hexa
 {
     /// <summary>
-    /// Hexa's level: the board from the level file and, on the very first level, the tutorial.
-    /// A hint marks where the next piece goes.
+    /// Hexa's level. A hint marks where the next piece goes.
     /// </summary>
-    public class GameLogic : BaseGameLogic
+    public class GameLogic : TileGameLogic
     {
         int hintedPieces;
 
-        protected override void Awake()
+        protected override void InitBoard()
         {
-            GameSceneUIManager.Instance.gameLogic = this;
-        }
-
-        protected override void Start()
-        {
-            base.Start();
             TileRegion.instance.Init();
-            if (PuzzleManager.currentChapter == 0 && PuzzleManager.currentLevel == 0)
-            {
-                tutorial = Instantiate(TutorialPrefab);
-            }
-        }
-
-        public override void OnComplete()
-        {
-            base.OnComplete();
-            ShowWinDialog();
         }
 
         public override void ShowHint()
@@ -40,7 +21,7 @@ namespace ElbeLor.Pandora.Core.Hexa
         public override void Replay()
         {
             hintedPieces = 0;
-            TileRegion.instance.Init();
+            InitBoard();
         }
 
         public override bool IsShowHint()
