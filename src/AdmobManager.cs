@@ -129,8 +129,12 @@ public class AdmobManager : BaseAdManager
     public override void RequestInterstitial()
     {
         Debug.Log("request admob interstitial");
-        // An interstitial object serves one ad, so each request builds a new one with fresh
-        // handlers.
+        // An interstitial object serves one ad, so each request destroys the old one and builds a
+        // new one with fresh handlers.
+        if (interstitialAd != null)
+        {
+            interstitialAd.Destroy();
+        }
         interstitialAd = new InterstitialAd(AdsConfig.AdmobInterstitialID);
         interstitialAd.OnAdClosed += HandleInterstitialClosed;
         interstitialAd.OnAdFailedToLoad += HandleInterstitialLoadFail;

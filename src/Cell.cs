@@ -103,6 +103,11 @@ public class Cell : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IP
                         Destroy(transform.gameObject);
                     }
                 }
+                // The erased flow leaves the kept flows and frees its color to be drawn again.
+                LinkDotEditor.Instance.dots[LinkDotEditor.Instance.usedColors[pickFlow]].interactable = true;
+                LinkDotEditor.Instance.usedColors.RemoveAt(pickFlow);
+                LinkDotEditor.Instance.flows = LinkDotEditor.Instance.flows.Where((flow, i) => i != pickFlow).Concat(new List<Cell>[1]).ToArray();
+                LinkDotEditor.Instance.flowCount--;
             }
 
         }

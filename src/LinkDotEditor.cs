@@ -103,18 +103,15 @@ public class LinkDotEditor : MonoBehaviour
     }
 
     /// <summary>
-    /// Writes the kept flows, each still of its colour, as Levels/LinkDot/World_chapter/Level_level
-    /// under the Resources folder: "r" the board side, "l" each flow's cell indices.
+    /// Writes the kept flows as Levels/LinkDot/World_chapter/Level_level under the Resources folder:
+    /// "r" the board side, "l" each flow's cell indices.
     /// </summary>
     public void SaveBtnClicked()
     {
         var paths = new List<int[]>();
         for (int i = 0; i < flowCount; i++)
         {
-            if (flows[i].All(cell => cell.color == usedColors[i]))
-            {
-                paths.Add(flows[i].Select(cell => cell.idx).ToArray());
-            }
+            paths.Add(flows[i].Select(cell => cell.idx).ToArray());
         }
         string fname = Application.dataPath + "/Resources/Levels/LinkDot/World_" + chapterInput.text + "/Level_" + levelInput.text + ".json";
         Directory.CreateDirectory(Path.GetDirectoryName(fname));

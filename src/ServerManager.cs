@@ -58,6 +58,7 @@ public class ServerManager : MonoBehaviour {
         {
             Debug.Log(www.GetResponseHeader("response"));
         }
+        www.Dispose();
     }
 
     public void GetUserData(string id)
@@ -88,16 +89,14 @@ public class ServerManager : MonoBehaviour {
             {
                 UserData data = JsonConvert.DeserializeObject<UserData>(rawData);
                 UserDataManager.Instance.SetUserData(data);
+                EventManager.Instance.TriggerEvent(EventID.UserDataChanged);
             }
             catch (System.Exception ex)
             {
                 Debug.Log("expection" + ex);
             }
-
-            // This event fires even when deserialization failed, as long as the body was non-empty
-            // and not "NoData".
-            EventManager.Instance.TriggerEvent(EventID.UserDataChanged);
         }
+        www.Dispose();
     }
 
     IEnumerator SendData(string url)
@@ -114,6 +113,7 @@ public class ServerManager : MonoBehaviour {
         {
             Debug.Log(www.GetResponseHeader("response"));
         }
+        www.Dispose();
     }
 
     #region leader board
@@ -152,6 +152,7 @@ public class ServerManager : MonoBehaviour {
         {
             Debug.Log("Failed to submit level data");
         }
+        www.Dispose();
     }
     #endregion
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using ElbeLor.GameEngine.Common;
@@ -81,7 +82,7 @@ public class StoreList : BaseUI
         UpdateNoAdsItem();
         UpdateItemTextLanguage();
         // Must follow UpdateNoAdsItem, because the no-ads item is added to storeItems and is
-        // counted in the height.
+        // counted in the height while it is shown.
         StoreListRect.sizeDelta = new Vector2(StoreListRect.sizeDelta.x, CalculateListHeight());
     }
 
@@ -272,7 +273,7 @@ public class StoreList : BaseUI
         float height = 0f;
         int itemCount = 0;
 
-        itemCount += storeItems.Count;
+        itemCount += storeItems.Values.Count(item => item.gameObject.activeSelf);
 
         // Example: 5 items, spacing 12 and top padding 20 give (148+12)*5+20 = 820.
         height = (itemHeight + StoreListLayout.spacing) * itemCount + StoreListLayout.padding.top;

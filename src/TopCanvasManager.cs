@@ -72,12 +72,12 @@ public class TopCanvasManager : MonoBehaviour {
 				float randomX = UnityEngine.Random.Range(-0.6f, 0.6f); 
 				float randomY = UnityEngine.Random.Range(-0.6f, 0.6f);
 				Vector3 randomOffset = new Vector3(startPos.x + randomX, startPos.y + randomY, -0.05f*(coinNum - (i+1) ));
-				targetPos = new Vector3(targetPos.x, targetPos.y, -0.05f*(coinNum - (i+1)) );
+				Vector3 coinTargetPos = new Vector3(targetPos.x, targetPos.y, -0.05f*(coinNum - (i+1)) );
 				int reward = i == coinNum-1 ? rewardNum : 0;
 
 				coin.GetComponentInChildren<Animator>().enabled = true;
                 coin.transform.DOMove(randomOffset, 0.4f).OnComplete(() => {
-                    StartCoinFly(coin, targetPos, reward, eventId, coinImg, ifAddCoin);
+                    StartCoinFly(coin, coinTargetPos, reward, eventId, coinImg, ifAddCoin);
                 });
 			}
 		});

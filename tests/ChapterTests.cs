@@ -71,10 +71,22 @@ public class ChapterTests
         Do("click GameSettingDlg/BtnSelectLevel");
         Engine.Run(1f);
         Assert.True(Shown("ChapterContainer/LevelNode"));
+        Do("click ChapterSceneUI/Header/BtnBack");
+        Assert.True(Shown("ChapterContainer/ChapterNode"));
 
         OpenLinkDotChapters(0);
         Assert.True(Shown("ChapterContainer/ChapterNode"));
         Assert.False(Shown("ChapterContainer/LevelNode"));
+    }
+
+    [Fact]
+    public void ALevelGridIsAsHighAsItsRowsOfFour()
+    {
+        GoToScene(SceneType.MainScene);
+        Do("click HomePageDlg/Selectors/Hexa");
+        Engine.Run(1f);
+        Do("click BasicScroll/List/ChapterItem[0]");
+        Assert.Equal(100f, Find("Grid").GetComponent<RectTransform>().sizeDelta.y);
     }
 
     [Fact]

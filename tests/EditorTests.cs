@@ -20,6 +20,17 @@ public class EditorTests
         Assert.Equal(scene, Engine.ActiveScene);
     }
 
+    /// <summary>Drags a flow of the picked colour across the cells and releases.</summary>
+    static void DrawFlow(params string[] cells)
+    {
+        Do("pointer down " + cells[0]);
+        foreach (string cell in cells.Skip(1))
+        {
+            Do("pointer enter " + cell);
+        }
+        Do("pointer up " + cells[cells.Length - 1]);
+    }
+
     [Fact]
     public void ASudokuLevelEditedAndSavedReadsBack()
     {
@@ -78,25 +89,16 @@ public class EditorTests
         try
         {
             Do("click Dots/Dot0");
-            Do("pointer down Cell_0_0");
-            Do("pointer enter Cell_0_1");
-            Do("pointer enter Cell_0_2");
-            Do("pointer up Cell_0_2");
+            DrawFlow("Cell_0_0", "Cell_0_1", "Cell_0_2");
             Assert.False(Find("Dots/Dot0").GetComponent<Button>().interactable);
 
             Do("click Dots/Dot1");
-            Do("pointer down Cell_1_0");
-            Do("pointer enter Cell_1_1");
-            Do("pointer up Cell_1_1");
+            DrawFlow("Cell_1_0", "Cell_1_1");
             Assert.Empty(LinkDotEditor.Instance.flows[1]);
             Assert.DoesNotContain(1, LinkDotEditor.Instance.usedColors);
             Assert.Null(Engine.Find("Cell_1_0/EditorLink"));
 
-            Do("pointer down Cell_1_0");
-            Do("pointer enter Cell_2_0");
-            Do("pointer enter Cell_2_1");
-            Do("pointer enter Cell_2_2");
-            Do("pointer up Cell_2_2");
+            DrawFlow("Cell_1_0", "Cell_2_0", "Cell_2_1", "Cell_2_2");
             Do("type ChapterInput 3");
             Do("type LevelInput 12");
             Do("click BtnSave");
@@ -113,27 +115,35 @@ public class EditorTests
     }
 
     [Fact]
+    public void ErasingAFlowFreesItsColourToBeDrawnAgain()
+    {
+        OpenEditor("LinkDotEditor");
+        Do("click Dots/Dot0");
+        DrawFlow("Cell_0_0", "Cell_0_1", "Cell_0_2");
+        Do("click Dots/Dot1");
+        Do("click Dots/Dot1");
+        DrawFlow("Cell_0_1");
+        Assert.True(Find("Dots/Dot0").GetComponent<Button>().interactable);
+
+        Do("click Dots/Dot0");
+        DrawFlow("Cell_1_0", "Cell_1_1", "Cell_1_2");
+        Assert.Equal(1, LinkDotEditor.Instance.flowCount);
+        Assert.Equal(new[] { "Cell_1_0", "Cell_1_1", "Cell_1_2" }, LinkDotEditor.Instance.flows[0].Select(c => c.name));
+    }
+
+    [Fact]
     public void AFlowCutByATakenCellIsKeptFromThreeCellsAndDroppedBelow()
     {
         OpenEditor("LinkDotEditor");
         Do("click Dots/Dot0");
-        Do("pointer down Cell_0_0");
-        Do("pointer enter Cell_0_1");
-        Do("pointer enter Cell_0_2");
-        Do("pointer up Cell_0_2");
+        DrawFlow("Cell_0_0", "Cell_0_1", "Cell_0_2");
 
         Do("click Dots/Dot1");
-        Do("pointer down Cell_1_1");
-        Do("pointer enter Cell_0_1");
-        Do("pointer up Cell_0_1");
+        DrawFlow("Cell_1_1", "Cell_0_1");
         Assert.Null(Engine.Find("Cell_1_1/EditorLink"));
         Assert.True(Find("Dots/Dot1").GetComponent<Button>().interactable);
 
-        Do("pointer down Cell_1_0");
-        Do("pointer enter Cell_1_1");
-        Do("pointer enter Cell_1_2");
-        Do("pointer enter Cell_0_2");
-        Do("pointer up Cell_0_2");
+        DrawFlow("Cell_1_0", "Cell_1_1", "Cell_1_2", "Cell_0_2");
         Assert.False(Find("Dots/Dot1").GetComponent<Button>().interactable);
         Assert.Equal(new[] { "Cell_1_0", "Cell_1_1", "Cell_1_2" }, LinkDotEditor.Instance.flows[1].Select(c => c.name));
     }

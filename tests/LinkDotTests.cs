@@ -100,6 +100,23 @@ public class LinkDotTests
         Assert.Equal(length, Board.paths[a].Count);
         Assert.True(Board.pathLinked[a]);
         Assert.Equal(a, crossing.cell.color);
+
+        // A replay while the path is hidden leaves no background that a later press cannot clear.
+        Draw(new[] { crossing.dot, crossing.cell });
+        Do("click GameSceneUI/Footer/BtnReplay");
+        Draw(Board.resultPaths[a]);
+        Do("mouse down " + Name(crossing.cell));
+        Do("mouse up " + Name(crossing.cell));
+        Assert.Null(Engine.Find(Name(crossing.cell) + "/linkBg"));
+    }
+
+    [Fact]
+    public void ADiagonalStepIsNotLinked()
+    {
+        OpenLinkDotLevel(1, 0);
+        LinkDotCell dot = Board.resultPaths[0][0];
+        Draw(new[] { dot, Board.cells[dot.row - 1, dot.col - 1] });
+        Assert.Equal(new[] { dot }, Board.paths[0]);
     }
 
     [Fact]

@@ -34,6 +34,16 @@ public class MainMenuTests
     }
 
     [Fact]
+    public void TheCoinLabelOpensTheStoreWithItsTabSelected()
+    {
+        GoToScene(SceneType.MainScene);
+        Do("click MainSceneUI/Header/CoinLabel");
+        Assert.True(Find("Footer/Store/Selected").activeSelf);
+        Assert.True(Find("Footer/Home/Normal").activeSelf);
+        Do("click Footer/Home/Normal");
+    }
+
+    [Fact]
     public void BackKeyOpensTheQuitDialogOnlyWhenNoDialogShows()
     {
         DialogManager.Instance.ShowDialog(DialogType.MainSettingsDlg);

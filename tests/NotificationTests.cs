@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using ElbeLor.GameEngine.Common;
 using Newtonsoft.Json.Linq;
@@ -46,6 +47,24 @@ public class NotificationTests
         Do("resume");
         Do("click MainSettingsDlg/Notification");
         Assert.True(UserDataManager.Instance.GetService().notificationEnabled);
+    }
+
+    [Fact]
+    public void TheDaysAwayCountFromTheSavedQuitTimeInAnyTimeZone()
+    {
+        string zone = Environment.GetEnvironmentVariable("TZ");
+        Environment.SetEnvironmentVariable("TZ", "Etc/GMT-12");
+        TimeZoneInfo.ClearCachedData();
+        try
+        {
+            UserDataManager.Instance.GetService().lastQuitTime = DateTime.UtcNow.AddHours(-36).Ticks;
+            Assert.Equal(1, TimeManager.GetLeaveDay());
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("TZ", zone);
+            TimeZoneInfo.ClearCachedData();
+        }
     }
 
     static void OpenSettings()

@@ -50,6 +50,7 @@ namespace GoogleMobileAds.Api
         }
 
         public bool IsLoaded() { return loaded; }
+        public void Destroy() { loaded = false; }
     }
 
     public class BannerView : AdBase
@@ -59,7 +60,6 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request) { Load(unitId); }
         public void Show() { Debug.Log("Admob banner shown"); }
         public void Hide() { Debug.Log("Admob banner hidden"); }
-        public void Destroy() { loaded = false; }
     }
 
     public class InterstitialAd : AdBase

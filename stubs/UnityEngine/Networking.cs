@@ -34,7 +34,7 @@ namespace UnityEngine.Networking
         public override bool isDone { get { task.Wait(TimeSpan.FromSeconds(30)); return task.IsCompleted; } }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient();
         readonly string url;
@@ -58,6 +58,9 @@ namespace UnityEngine.Networking
         {
             return new UnityWebRequestAsyncOperation { task = Run() };
         }
+
+        /// <summary>Releases the downloaded data, as Unity frees the native buffers.</summary>
+        public void Dispose() { downloadHandler = null; }
 
         public string GetResponseHeader(string name)
         {

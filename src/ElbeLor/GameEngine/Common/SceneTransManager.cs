@@ -54,7 +54,10 @@ namespace ElbeLor.GameEngine.Common
         void Start()
         {
             panel.gameObject.SetActive(false);
-            transition.gameObject.SetActive(false);
+            if (transition != null)
+            {
+                transition.gameObject.SetActive(false);
+            }
         }
 
         public void TransTo (SceneType scene)

@@ -91,7 +91,7 @@ namespace ElbeLor.GameEngine.Common
             if (UserDataManager.Instance.GetService().lastQuitTime.CompareTo(DateTime.UtcNow.Ticks) < 0)
             {
                 TimeSpan startTime = new TimeSpan(UserDataManager.Instance.GetService().lastQuitTime);
-                TimeSpan endTime = new TimeSpan(DateTime.Now.Ticks);
+                TimeSpan endTime = new TimeSpan(DateTime.UtcNow.Ticks);
                 TimeSpan timeSpan = endTime.Subtract(startTime).Duration();
                 return timeSpan.Days;
             }

@@ -203,7 +203,7 @@ namespace ElbeLor.Pandora.Core.LinkDot
 
         /// <summary>
         /// Extends the picked colour's path from its last cell into a free or other-coloured
-        /// neighbour; a diagonal step goes through a free corner cell.
+        /// neighbour.
         /// </summary>
         public void LinkPath(LinkDotCell last, LinkDotCell next)
         {
@@ -211,15 +211,6 @@ namespace ElbeLor.Pandora.Core.LinkDot
             if (next.isDot || next.locked || last != Last(color) || last.isDot && paths[color].Count > 1)
             {
                 return;
-            }
-            if (!Adjacent(last, next))
-            {
-                LinkDotCell corner = Free(cells[last.row, next.col]) ? cells[last.row, next.col] : cells[next.row, last.col];
-                if (!Free(corner) || !Adjacent(corner, next))
-                {
-                    return;
-                }
-                AddToPath(color, corner, false);
             }
             AddToPath(color, next, false);
         }
@@ -405,7 +396,6 @@ namespace ElbeLor.Pandora.Core.LinkDot
                 }
                 cell.Reset();
                 cell.locked = false;
-                cell.hideColor = -1;
             }
             for (int color = 0; color < paths.Length; color++)
             {

@@ -77,14 +77,14 @@ namespace ElbeLor.Pandora.Core.LinkDot
         }
 
         /// <summary>
-        /// True when this cell is within one row and one column of the picked path's last cell, so
-        /// diagonal neighbours also count. The picked color's path must be non-empty.
+        /// True when this cell shares a side with the picked path's last cell, as links only run in
+        /// the four directions. The picked color's path must be non-empty.
         /// </summary>
         bool IsLinked()
         {
             int lastRow = Board.Instance.paths[GameData.Instance.pickColor][Board.Instance.paths[GameData.Instance.pickColor].Count - 1].row;
             int lastCol = Board.Instance.paths[GameData.Instance.pickColor][Board.Instance.paths[GameData.Instance.pickColor].Count - 1].col;
-            if (Mathf.Abs(lastRow - row) <= 1 && Mathf.Abs(lastCol - col) <= 1)
+            if (Mathf.Abs(lastRow - row) + Mathf.Abs(lastCol - col) <= 1)
                 return true;
             return false;
         }
@@ -380,6 +380,7 @@ namespace ElbeLor.Pandora.Core.LinkDot
             }
             link = null;
             hideLink = null;
+            hideColor = -1;
             linkBg = null;
             hintStar = null;
         }

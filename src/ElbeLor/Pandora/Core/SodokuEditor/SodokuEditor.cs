@@ -131,7 +131,7 @@ namespace ElbeLor.Pandora.Core.SodokuEditor
                     g = GameObject.Instantiate(cellPrefab, boardRoot.transform);
                     // Multiplies the prefab's own scale rather than replacing it.
                     g.transform.localScale *=  scale;
-                    g.transform.localPosition = new Vector2(boardRoot.transform.localPosition.x + gridW * col + hDelta, boardRoot.transform.localPosition.y + gridW * row + movingY);
+                    g.transform.localPosition = new Vector2(gridW * col + hDelta, gridW * row + movingY);
                     g.name = "bg" + row + "_" + col;
                     board[j, i] = g.GetComponent<SodokuCell>();
                     board[j, i].row = j;
@@ -182,7 +182,7 @@ namespace ElbeLor.Pandora.Core.SodokuEditor
                     GameObject g;
                     g = GameObject.Instantiate(cellPrefab, boardRoot.transform);
                     g.transform.localScale *= scale;
-                    g.transform.localPosition = new Vector2(boardRoot.transform.localPosition.x + gridW * col + hDelta, boardRoot.transform.localPosition.y + gridW * row + movingY);
+                    g.transform.localPosition = new Vector2(gridW * col + hDelta, gridW * row + movingY);
                     g.name = "bg" + row + "_" + col;
                     board[j, i] = g.GetComponent<SodokuCell>();
                     board[j, i].row = j;

@@ -179,10 +179,9 @@ namespace ElbeLor.Pandora.Core.UI
 
                 levelItems.Add(levelItem);
 
-                // Container height uses whole rows of four. For example, 20 levels gives 5 rows
-                // and 132 * (5 - 1) + 100 = 628. levelCount / 4 is integer division, so 22 levels
-                // also counts 5 rows.
-                LevelTransform.GetComponent<RectTransform>().sizeDelta = new Vector2(720, 132 * (Mathf.Floor(levelCount / 4) - 1) + 100);
+                // Container height uses rows of four, a partly filled last row included. For
+                // example, 20 levels gives 5 rows and 132 * (5 - 1) + 100 = 628; 22 levels gives 6.
+                LevelTransform.GetComponent<RectTransform>().sizeDelta = new Vector2(720, 132 * (Mathf.Ceil(levelCount / 4f) - 1) + 100);
 
                 // progress counts the levels passed, so it is also the zero-based index of the
                 // playable level. Indices below it are passed, it is current, and all above it are
@@ -291,7 +290,7 @@ namespace ElbeLor.Pandora.Core.UI
                 ParticleSystem paricle = GameObject.Instantiate(CrownParticlePrefab);
                 paricle.transform.SetParent(chapterItem.crown.transform, false);
 
-                Destroy(paricle, 4.0f);
+                Destroy(paricle.gameObject, 4.0f);
             });
         }
 

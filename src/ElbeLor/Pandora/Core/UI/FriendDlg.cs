@@ -363,7 +363,7 @@ namespace ElbeLor.Pandora.Core.UI
             {
                 Debug.Log(e);
             }
-
+            www.Dispose();
         }
 
 	}

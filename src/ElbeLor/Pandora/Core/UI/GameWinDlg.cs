@@ -60,9 +60,7 @@ namespace ElbeLor.Pandora.Core.UI {
 			shareLinkFail = new UnityEngine.Events.UnityAction (ShareLinkFail);
 			shareLinkSucc = new UnityEngine.Events.UnityAction (ShareLinkSucc);
 			nextLevelAction = new UnityEngine.Events.UnityAction (GoToNextLevel);
-			// Both delegates target GoToNextLevel, so either one firing starts the coin count-up
-			// and then the scene change.
-			levelUpCoinFlyEnd = new UnityEngine.Events.UnityAction (GoToNextLevel);
+			levelUpCoinFlyEnd = new UnityEngine.Events.UnityAction (LevelUpCoinFlyENd);
 			// Named for showing the coin animation, but it only clears _ifShowLevelUpReward.
 			showAddCoinAnimAction = new UnityEngine.Events.UnityAction (LevelUpCoinFlyENd);
 		}
@@ -229,10 +227,11 @@ namespace ElbeLor.Pandora.Core.UI {
 							userLevelProgress.fillAmount = currentNum;
 						}).OnComplete (delegate {
 							float newNum = 0;
+							int nextLevelExp = LevelConfigManager.GetRequiredExp (ElbeLor.GameEngine.Common.UserDataManager.Instance.GetService().level);
 							// Refills from empty to the surplus ratio, which is measured against
-							// the old level's requirement. E.g. 120 exp against 100 gives 0.2 over
-							// 0.2 s.
-							DOTween.To (() => newNum, x => newNum = x,(currentExp - levelUpExp)*1.0f / levelUpExp, (currentExp - levelUpExp)*1.0f / levelUpExp)
+							// the new level's requirement. E.g. 20 surplus exp against 200 gives 0.1
+							// over 0.1 s.
+							DOTween.To (() => newNum, x => newNum = x,(currentExp - levelUpExp)*1.0f / nextLevelExp, (currentExp - levelUpExp)*1.0f / nextLevelExp)
 								.SetEase (Ease.Linear).OnStart (delegate {
 									// The level number changes only when the refill starts, after
 									// the bar has reached full.
@@ -310,8 +309,7 @@ namespace ElbeLor.Pandora.Core.UI {
 
 
 			EventManager.Instance.StartListening (EventID.NextLevel, nextLevelAction);
-			// ShowAddCoinAnim is subscribed twice to the same target, so one event can run
-			// GoToNextLevel twice.
+			// ShowAddCoinAnim goes on to the next level once and clears the level-up reward flag.
 			EventManager.Instance.StartListening (EventID.ShowAddCoinAnim, nextLevelAction);
 			EventManager.Instance.StartListening (EventID.ShowAddCoinAnim, levelUpCoinFlyEnd);
 		}

@@ -305,7 +305,10 @@ namespace ElbeLor.Pandora.Core.UI
 
         public void BtnCoinLabelClicked()
         {
+            ResetNavBar();
             ScrollDialogContainer(StoreDlg);
+            funcItems[StoreDlg].selectedNode.SetActive(true);
+            funcItems[StoreDlg].notSelectedNode.SetActive(false);
         }
 
         /// <summary>
