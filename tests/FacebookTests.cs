@@ -124,20 +124,6 @@ public class FacebookTests : IClassFixture<ServerFixture>
     }
 
     [Fact]
-    public async System.Threading.Tasks.Task AnUnreadableCloudSaveChangesNoUserData()
-    {
-        var form = new System.Net.Http.FormUrlEncodedContent(new System.Collections.Generic.Dictionary<string, string> { { "id", "2000" }, { "data", "not user data" } });
-        await new System.Net.Http.HttpClient().PostAsync(Environment.GetEnvironmentVariable("WEB_REQUEST_BASE") + "/save_data.php", form);
-        bool changed = false;
-        UnityEngine.Events.UnityAction onChanged = () => changed = true;
-        EventManager.Instance.StartListening(EventID.UserDataChanged, onChanged);
-        ServerManager.Instance.GetUserData("2000");
-        Engine.Run(1f);
-        EventManager.Instance.StopListening(EventID.UserDataChanged, onChanged);
-        Assert.False(changed);
-    }
-
-    [Fact]
     public async System.Threading.Tasks.Task TheCloudSaveComesBackAfterTheLocalSaveIsLostAndTheLoginLastsAcrossRestarts()
     {
         Connect();

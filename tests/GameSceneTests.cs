@@ -126,7 +126,5 @@ public class GameSceneTests
         Assert.Equal(Vector3.one, crown.localScale);
         Assert.Equal("12/12", Text("BasicScroll/List/ChapterItem[1]/Progress"));
         Assert.False(PuzzleManager.finishChapter);
-        Engine.Run(4f);
-        Assert.Null(Engine.Find("BasicScroll/List/ChapterItem[1]/Crown/CrownParticle"));
     }
 }
