@@ -34,7 +34,7 @@ public class ElbeLorAdManager : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        adManagers = new List<BaseAdManager> { AdmobManager.Instance, AppLoveinManager.Instance, ChartBoostManager.Instance };
+        adManagers = new List<BaseAdManager> { AdmobManager.Instance, AppLovinManager.Instance, ChartBoostManager.Instance };
         adManagers.RemoveAll(m => m == null);
         StartCoroutine(LoadAdWeights());
     }
@@ -51,7 +51,7 @@ public class ElbeLorAdManager : MonoBehaviour
         try
         {
             JObject weights = JObject.Parse(www.downloadHandler.text);
-            var names = new Dictionary<BaseAdManager, string> { { AdmobManager.Instance, "admob" }, { AppLoveinManager.Instance, "applovin" }, { ChartBoostManager.Instance, "chartboost" } };
+            var names = new Dictionary<BaseAdManager, string> { { AdmobManager.Instance, "admob" }, { AppLovinManager.Instance, "applovin" }, { ChartBoostManager.Instance, "chartboost" } };
             List<BaseAdManager> ordered = new List<BaseAdManager>(adManagers);
             ordered.Sort((a, b) => ((int?)weights[names[b]] ?? 0).CompareTo((int?)weights[names[a]] ?? 0));
             adManagers = ordered;

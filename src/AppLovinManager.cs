@@ -4,10 +4,10 @@ using System;
 /// <summary>
 /// AppLovin adapter. SDK events arrive as strings and are matched in onAppLovinEventReceived.
 /// </summary>
-public class AppLoveinManager : BaseAdManager
+public class AppLovinManager : BaseAdManager
 {
-    private static AppLoveinManager instance;
-    public static AppLoveinManager Instance { get { return instance; } }
+    private static AppLovinManager instance;
+    public static AppLovinManager Instance { get { return instance; } }
 
     void Awake()
     {
@@ -16,7 +16,7 @@ public class AppLoveinManager : BaseAdManager
 
     void Start()
     {
-        Debug.Log("AppLovein start");
+        Debug.Log("AppLovin start");
         AppLovin.SetSdkKey(AdsConfig.AppLovinAdsID);
         AppLovin.InitializeSdk();
         // Names the GameObject that receives SDK event messages, so this component's object must
