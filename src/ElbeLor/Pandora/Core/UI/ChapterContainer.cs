@@ -287,10 +287,10 @@ namespace ElbeLor.Pandora.Core.UI
             {
                 AudioManager.Instance.PlayAudioEffect("get_crown", false);
 
-                ParticleSystem paricle = GameObject.Instantiate(CrownParticlePrefab);
-                paricle.transform.SetParent(chapterItem.crown.transform, false);
+                ParticleSystem particle = GameObject.Instantiate(CrownParticlePrefab);
+                particle.transform.SetParent(chapterItem.crown.transform, false);
 
-                Destroy(paricle.gameObject, 4.0f);
+                Destroy(particle.gameObject, 4.0f);
             });
         }
 

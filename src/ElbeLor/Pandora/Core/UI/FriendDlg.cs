@@ -37,7 +37,7 @@ namespace ElbeLor.Pandora.Core.UI
 		public bool isSelectedAll;
 
 		private List<FriendListItem> friendListItems;
-		private List<InviteFriendItem> inviteFiendItems;
+		private List<InviteFriendItem> inviteFriendItems;
 		private Dictionary<string, FriendListItem> sentFriends;
 
 		/// <summary>
@@ -63,7 +63,7 @@ namespace ElbeLor.Pandora.Core.UI
 			instance = this;
 
 			friendListItems = new List<FriendListItem>();
-			inviteFiendItems = new List<InviteFriendItem>();
+			inviteFriendItems = new List<InviteFriendItem>();
 			sentFriends = new Dictionary<string, FriendListItem>();
 			// Starts at 1 so the following BtnLabelClicked(0) is not skipped by its same-index
 			// check and actually switches to tab 0.
@@ -191,7 +191,7 @@ namespace ElbeLor.Pandora.Core.UI
 				GameObject newItem = Instantiate(InviteFriendListItemPrefab, InviteFriendListTransform);
 				InviteFriendItem item = newItem.GetComponent<InviteFriendItem>();
 				item.UpdateInfo(info);
-				inviteFiendItems.Add(item);
+				inviteFriendItems.Add(item);
 			}
 		}
 
@@ -284,7 +284,7 @@ namespace ElbeLor.Pandora.Core.UI
 		public void BtnSelectAllClicked()
 		{
 			isSelectedAll = !isSelectedAll;
-			foreach (var item in inviteFiendItems)
+			foreach (var item in inviteFriendItems)
 			{
 				item.ToggleItem(isSelectedAll);
 			}
@@ -293,11 +293,11 @@ namespace ElbeLor.Pandora.Core.UI
 		public void BtnSendInvitationClicked()
 		{
 			List<string> selectedIds = new List<string>();
-			// Index i of inviteFiendItems is matched to index i of inviteUserInfos, so both lists
+			// Index i of inviteFriendItems is matched to index i of inviteUserInfos, so both lists
 			// must stay in the same order.
-			for (int i = 0; i < inviteFiendItems.Count; i++)
+			for (int i = 0; i < inviteFriendItems.Count; i++)
 			{
-				if (inviteFiendItems[i].IsSelected)
+				if (inviteFriendItems[i].IsSelected)
 				{
 					selectedIds.Add(FacebookUtilities.Instance.inviteUserInfos[i].id);
 				}
@@ -325,11 +325,11 @@ namespace ElbeLor.Pandora.Core.UI
 			}
 			friendListItems.Clear();
 
-			for (int i = 0; i < inviteFiendItems.Count; i++)
+			for (int i = 0; i < inviteFriendItems.Count; i++)
 			{
-				Destroy(inviteFiendItems[i].gameObject);
+				Destroy(inviteFriendItems[i].gameObject);
 			}
-			inviteFiendItems.Clear();
+			inviteFriendItems.Clear();
 		}
 
 		/// <summary>

@@ -60,9 +60,9 @@ namespace ElbeLor.Pandora.Core.UI {
 			shareLinkFail = new UnityEngine.Events.UnityAction (ShareLinkFail);
 			shareLinkSucc = new UnityEngine.Events.UnityAction (ShareLinkSucc);
 			nextLevelAction = new UnityEngine.Events.UnityAction (GoToNextLevel);
-			levelUpCoinFlyEnd = new UnityEngine.Events.UnityAction (LevelUpCoinFlyENd);
+			levelUpCoinFlyEnd = new UnityEngine.Events.UnityAction (LevelUpCoinFlyEnd);
 			// Named for showing the coin animation, but it only clears _ifShowLevelUpReward.
-			showAddCoinAnimAction = new UnityEngine.Events.UnityAction (LevelUpCoinFlyENd);
+			showAddCoinAnimAction = new UnityEngine.Events.UnityAction (LevelUpCoinFlyEnd);
 		}
 
 		public override void Show ()
@@ -395,7 +395,7 @@ namespace ElbeLor.Pandora.Core.UI {
 			}
 		}
 
-		public void LevelUpCoinFlyENd(){
+		public void LevelUpCoinFlyEnd(){
 			_ifShowLevelUpReward = false;
 		}
 

@@ -1,7 +1,7 @@
 /// <summary>
 /// Friend who can be invited: id, display name and picture URL.
 /// </summary>
-public class InivteFriendInfo
+public class InviteFriendInfo
 {
     public string id;
     public string name;
