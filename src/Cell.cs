@@ -38,26 +38,25 @@ public class Cell : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IP
         // flow is removed, and the flow's first two cells are always kept.
         if (LinkDotEditor.Instance.currentDot != -1 && LinkDotEditor.Instance.currentDot == color && LinkDotEditor.Instance.drawing) // back to previous dot
         {
-            int lastFlow = LinkDotEditor.Instance.flows[LinkDotEditor.Instance.flowCount].Count;
-            if (lastFlow > 2)
+            int flowLength = LinkDotEditor.Instance.flows[LinkDotEditor.Instance.flowCount].Count;
+            if (flowLength > 2)
             {
-                foreach (Transform transform in LinkDotEditor.Instance.flows[LinkDotEditor.Instance.flowCount][lastFlow - 1].transform)
+                foreach (Transform transform in LinkDotEditor.Instance.flows[LinkDotEditor.Instance.flowCount][flowLength - 1].transform)
                 {
                     Destroy(transform.gameObject);
                 }
-                LinkDotEditor.Instance.flows[LinkDotEditor.Instance.flowCount][lastFlow - 1].filled = false;
-                LinkDotEditor.Instance.flows[LinkDotEditor.Instance.flowCount][lastFlow-1].color = -1;
-                LinkDotEditor.Instance.flows[LinkDotEditor.Instance.flowCount].Remove(LinkDotEditor.Instance.flows[LinkDotEditor.Instance.flowCount][lastFlow - 1]);
+                LinkDotEditor.Instance.flows[LinkDotEditor.Instance.flowCount][flowLength - 1].filled = false;
+                LinkDotEditor.Instance.flows[LinkDotEditor.Instance.flowCount][flowLength-1].color = -1;
+                LinkDotEditor.Instance.flows[LinkDotEditor.Instance.flowCount].Remove(LinkDotEditor.Instance.flows[LinkDotEditor.Instance.flowCount][flowLength - 1]);
             }
         }
         else if (LinkDotEditor.Instance.currentDot != -1 && LinkDotEditor.Instance.drawing && !filled)
         {
             var link = Instantiate(linkPrefab, transform);
-            var color = LinkDotEditor.Instance.colors[LinkDotEditor.Instance.currentDot + 1];
-            link.GetComponent<Image>().color = new Color(color.r, color.g, color.b, 0.2f);
+            var flowColor = LinkDotEditor.Instance.colors[LinkDotEditor.Instance.currentDot + 1];
+            link.GetComponent<Image>().color = new Color(flowColor.r, flowColor.g, flowColor.b, 0.2f);
             LinkDotEditor.Instance.flows[LinkDotEditor.Instance.flowCount].Add(this);
             filled = true;
-            // The field is set through this. because a local named color hides it.
             this.color = LinkDotEditor.Instance.currentDot;
         }
         else // cell taken or cross border   
@@ -81,8 +80,8 @@ public class Cell : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IP
             LinkDotEditor.Instance.flows[LinkDotEditor.Instance.flowCount] = new List<Cell>();
 
             var link = Instantiate(linkPrefab, transform);
-            var color = LinkDotEditor.Instance.colors[LinkDotEditor.Instance.currentDot + 1];
-            link.GetComponent<Image>().color = new Color(color.r, color.g, color.b, 0.2f);
+            var flowColor = LinkDotEditor.Instance.colors[LinkDotEditor.Instance.currentDot + 1];
+            link.GetComponent<Image>().color = new Color(flowColor.r, flowColor.g, flowColor.b, 0.2f);
             var dotObject = Instantiate(dotPrefab, transform);
             dotObject.GetComponent<Image>().sprite = Resources.Load<Sprite>(LinkDotEditor.Instance.dotColors[LinkDotEditor.Instance.currentDot].dotFile);
             LinkDotEditor.Instance.flows[LinkDotEditor.Instance.flowCount].Add(this);
@@ -130,8 +129,8 @@ public class Cell : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IP
             }
             else
             {
-                int lastFlow = LinkDotEditor.Instance.flows[LinkDotEditor.Instance.flowCount].Count;
-                var dotObject = Instantiate(dotPrefab, LinkDotEditor.Instance.flows[LinkDotEditor.Instance.flowCount][lastFlow - 1].transform);
+                int flowLength = LinkDotEditor.Instance.flows[LinkDotEditor.Instance.flowCount].Count;
+                var dotObject = Instantiate(dotPrefab, LinkDotEditor.Instance.flows[LinkDotEditor.Instance.flowCount][flowLength - 1].transform);
                 dotObject.GetComponent<Image>().sprite = Resources.Load<Sprite>(LinkDotEditor.Instance.dotColors[LinkDotEditor.Instance.currentDot].dotFile);
                 LinkDotEditor.Instance.flowCount++;
                 LinkDotEditor.Instance.dots[LinkDotEditor.Instance.currentDot].interactable = false;

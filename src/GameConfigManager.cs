@@ -94,46 +94,46 @@ public class GameConfigManager
             gameConfig.ChapterConfigs[ChapterType.Extension] = new Dictionary<int, ChapterConfig>();
 
             foreach(JToken chapter in chapterConfig){
-                var des = new ChapterConfig();
+                var config = new ChapterConfig();
 
                 foreach(JProperty field in chapter){
                     if(field.Name == "chapter_type"){
                         // 0 means Basic; every other value counts as Extension.
                         if(field.Value.ToObject<int>() == 0){
-                            des.Type = ChapterType.Basic;
+                            config.Type = ChapterType.Basic;
                         }
                         else
                         {
-                            des.Type = ChapterType.Extension;
+                            config.Type = ChapterType.Extension;
                         }
                     }
                     else if(field.Name == "chapter_difficulty"){
-                        des.Difficulty = field.Value.ToObject<int>();
+                        config.Difficulty = field.Value.ToObject<int>();
                     }
                     else if(field.Name == "chapter_name"){
-                        des.Name = field.Value.ToObject<string>();
+                        config.Name = field.Value.ToObject<string>();
                     }
                     else if(field.Name == "chapter_bg_pic"){
-                        des.BgPath = field.Value.ToObject<string>();
+                        config.BgPath = field.Value.ToObject<string>();
                     }
                     else if(field.Name == "chapter_unlock"){
                         // 0 means no unlock is needed; any other value means the chapter must be
                         // unlocked.
                         if(field.Value.ToObject<int>() == 0){
-                            des.IfNeedUnlock = false;
+                            config.IfNeedUnlock = false;
                         }else
                         {
-                            des.IfNeedUnlock = true;
+                            config.IfNeedUnlock = true;
                         }
                     }
                     else if(field.Name == "chapter_unlock_price"){
-                        des.UnlockPrice = field.Value.ToObject<int>();
+                        config.UnlockPrice = field.Value.ToObject<int>();
                     }
                     else if(field.Name == "chapter_level_num"){
-                        des.LevelNum = field.Value.ToObject<int>();
+                        config.LevelNum = field.Value.ToObject<int>();
                     }
                     else if(field.Name == "level_exp"){
-                        des.LevelExp = field.Value.ToObject<int>();
+                        config.LevelExp = field.Value.ToObject<int>();
                     }
                     else
                     {
@@ -143,7 +143,7 @@ public class GameConfigManager
 
                 // Keyed by chapter_difficulty within its type; a repeated difficulty in the same
                 // type throws ArgumentException.
-                gameConfig.ChapterConfigs[des.Type].Add(des.Difficulty,des);
+                gameConfig.ChapterConfigs[config.Type].Add(config.Difficulty,config);
             }
 
 

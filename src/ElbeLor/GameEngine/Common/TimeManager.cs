@@ -37,14 +37,14 @@ namespace ElbeLor.GameEngine.Common
             {
                 StopCoroutine(_interstitialTimer);
             }
-            _interstitialTimer = StartCoroutine(Timer());
+            _interstitialTimer = StartCoroutine(InterstitialTimer());
         }
 
         /// <summary>
         /// The first decrement happens before any wait, so the count goes 30 to 29 at once and
         /// reaches 0 after 29 seconds.
         /// </summary>
-        IEnumerator Timer()
+        IEnumerator InterstitialTimer()
         {
             while (_interstitialCD > 0)
             {

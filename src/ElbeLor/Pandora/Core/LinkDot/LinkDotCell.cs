@@ -164,21 +164,21 @@ namespace ElbeLor.Pandora.Core.LinkDot
         /// </summary>
         Direction GetDirection(bool isShowHint)
         {
-            LinkDotCell lastPath;
+            LinkDotCell lastCell;
             if (isShowHint)
             {
-                lastPath = Board.Instance.resultPaths[GameData.Instance.pickColor][GameData.Instance.showHintCount];
+                lastCell = Board.Instance.resultPaths[GameData.Instance.pickColor][GameData.Instance.showHintCount];
             } else {
-                lastPath = Board.Instance.paths[GameData.Instance.pickColor][Board.Instance.paths[GameData.Instance.pickColor].Count - 1];
+                lastCell = Board.Instance.paths[GameData.Instance.pickColor][Board.Instance.paths[GameData.Instance.pickColor].Count - 1];
             }
 
-            if (row - lastPath.row == 1)
+            if (row - lastCell.row == 1)
                 return Direction.Up;
-            else if (row - lastPath.row == -1)
+            else if (row - lastCell.row == -1)
                 return Direction.Down;
-            else if (col - lastPath.col == 1)
+            else if (col - lastCell.col == 1)
                 return Direction.Right;
-            else if (col - lastPath.col == -1)
+            else if (col - lastCell.col == -1)
                 return Direction.Left;
             else
                 return Direction.Left;

@@ -109,7 +109,7 @@ namespace ElbeLor.Pandora.Core.UI {
 			ElbeLor.GameEngine.Common.UserDataManager userData = ElbeLor.GameEngine.Common.UserDataManager.Instance;
 			// Counts this win toward the rate prompt whether it is a first or repeat win.
 			CheckIfPopRateDlg ();
-			int userLevel = userData
+			int chapterProgress = userData
 				.GetProgress (PuzzleManager.currentPuzzle, PuzzleManager.currentChapter);
 			int packageLevelTotal = GameConfigManager
 				.GetLevelCount (PuzzleManager.currentPuzzle, 
@@ -117,13 +117,13 @@ namespace ElbeLor.Pandora.Core.UI {
 
 			topCoinText.text = ElbeLor.GameEngine.Common.UserDataManager.Instance.GetService().coin.ToString();
 
-			Debug.Log ("userLevel level " + userLevel);
+			Debug.Log ("userLevel level " + chapterProgress);
 			Debug.Log ("packageLevelTotal " + packageLevelTotal);
 			Debug.Log ("PuzzleManager.currentPuzzleState " + PuzzleManager.currentPuzzleState);
 			if (PuzzleManager.currentPuzzleState == PuzzleState.FirstWin) {
 				// The chapter counts as cleared when saved progress equals the chapter's level
 				// count.
-				if (userLevel == packageLevelTotal) {
+				if (chapterProgress == packageLevelTotal) {
 					chapterClearNode.SetActive (true);
 					levelClearNode.SetActive(false);
 					coinNode.SetActive (true);
@@ -138,7 +138,7 @@ namespace ElbeLor.Pandora.Core.UI {
 					levelClearNode.SetActive (true);
 					// Every tenth level of progress shows the clear reward; e.g. progress 20 shows
 					// it and 21 hides it. A progress of 0 never shows it.
-					if (userLevel > 0 && userLevel % 10 == 0) {
+					if (chapterProgress > 0 && chapterProgress % 10 == 0) {
 						levelClearBtnRewardCoinImg.gameObject.SetActive (true);
 						levelClearBtnRewardCoin.text = GeneralConfig.LevelClearReward.ToString ();
 						coinNode.SetActive (true);
@@ -150,7 +150,7 @@ namespace ElbeLor.Pandora.Core.UI {
 					}
 
 					// Percent of the chapter done, e.g. 7 of 20 levels gives 35.
-					float progress = (float)userLevel / (float)packageLevelTotal * 100.0f;
+					float progress = (float)chapterProgress / (float)packageLevelTotal * 100.0f;
 					proceedLevelText.text = string.Format(LanguageManager.GetString ("#lc_desc"), progress);
 
 					_chapterFinished = false;
