@@ -69,7 +69,7 @@ public class StoreList : BaseUI
             {
                 GameObject obj = Instantiate(StoreItemPrefab);
 
-                StoreItem storeItem = obj.GetComponent<StoreItem>() as StoreItem;
+                StoreItem storeItem = obj.GetComponent<StoreItem>();
 
                 InitStoreItem(storeConfig, storeItem, IAPItemType.Normal, index);
 
@@ -169,7 +169,7 @@ public class StoreList : BaseUI
         {
             GameObject obj = Instantiate(StoreItemPrefab);
             
-            videoItem = obj.GetComponent<StoreItem>() as StoreItem;
+            videoItem = obj.GetComponent<StoreItem>();
 
             videoItem.Coin.text = "#sp_freecoins";
 
@@ -245,7 +245,7 @@ public class StoreList : BaseUI
         else
         {
             GameObject obj = Instantiate(StoreItemPrefab);
-            noadsItem = obj.GetComponent<StoreItem>() as StoreItem;
+            noadsItem = obj.GetComponent<StoreItem>();
 
             StoreItemConfig storeConfig = StoreConfigManager.NoAdsItem;
             // Gets the index one past the last normal item, so NormalIcons needs an extra entry

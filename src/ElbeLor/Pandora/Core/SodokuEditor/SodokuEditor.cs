@@ -109,11 +109,11 @@ namespace ElbeLor.Pandora.Core.SodokuEditor
             }
             // The board spans 700 units. For boardSize 9, gridW is 77.78, and hDelta is -350 +
             // 38.89 = -311.11, so cell centres run from -311.11 to +311.11 around the origin.
-            float gridW = (float)700 / boardSize;
+            float gridW = 700f / boardSize;
             Debug.Log("gridW " + gridW);
             // Scales the prefab so that its width fills one grid slot.
             float scale = gridW / cellPrefab.GetComponent<Image>().rectTransform.sizeDelta.x;
-            float hDelta = (float)-1 * gridW * boardSize / 2 + gridW / 2;
+            float hDelta = -gridW * boardSize / 2 + gridW / 2;
             float movingY = hDelta;
 
 
@@ -165,11 +165,11 @@ namespace ElbeLor.Pandora.Core.SodokuEditor
             }
 
             board = new SodokuCell[boardSize, boardSize];
-            float gridW = (float)700 / boardSize;
+            float gridW = 700f / boardSize;
             // The divisor is one less than the prefab width, so these cells come out slightly
             // larger than the ones from CreateBoard.
             float scale = gridW / (cellPrefab.GetComponent<Image>().rectTransform.sizeDelta.x - 1);
-            float hDelta = (float)-1 * gridW * boardSize / 2 + gridW / 2;
+            float hDelta = -gridW * boardSize / 2 + gridW / 2;
             float movingY = hDelta;
 
             for (int j = 0; j < boardSize; j++)

@@ -33,7 +33,7 @@ namespace ElbeLor.Pandora.Core.UI
 		public void CreateDialog( DialogType type )
 		{
 			Debug.Log( "create dialog " + System.Enum.GetName(typeof(DialogType), type) );
-			GameObject obj = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/Dialog/" + System.Enum.GetName(typeof(DialogType), type)));
+			GameObject obj = Instantiate(Resources.Load<GameObject>("Prefabs/Dialog/" + System.Enum.GetName(typeof(DialogType), type)));
 			// Removes "(Clone)" so the object keeps the prefab's name.
 			obj.name = obj.name.Replace("(Clone)", string.Empty);
 			obj.transform.SetParent(transform, false);

@@ -138,7 +138,7 @@ namespace ElbeLor.Pandora.Core.UI
 			Debug.Log("Friend List Count: " + friendInfos.Count);
             for (int i = 0; i < friendInfos.Count; i++)
             {
-                GameObject newItem= Instantiate(FriendListItemPrefab) as GameObject;
+                GameObject newItem= Instantiate(FriendListItemPrefab);
 				var item = newItem.GetComponent<FriendListItem>();
 
                 item.Rank.text = (i + 1).ToString();

@@ -150,7 +150,7 @@ namespace ElbeLor.Pandora.Core.UI {
 					}
 
 					// Percent of the chapter done, e.g. 7 of 20 levels gives 35.
-					float progress = (float)chapterProgress / (float)packageLevelTotal * 100.0f;
+					float progress = (float)chapterProgress / packageLevelTotal * 100.0f;
 					proceedLevelText.text = string.Format(LanguageManager.GetString ("#lc_desc"), progress);
 
 					_chapterFinished = false;

@@ -83,14 +83,14 @@ namespace GarnoTec.Pandora.Core.UI
             {
                 PuzzleType type = pair.Key;
                 DataLevelItem item = pair.Value;
-                // The float casts make the fill a fraction: 45 passed out of 180 levels gives
+                // The float cast makes the fill a fraction: 45 passed out of 180 levels gives
                 // 0.25.
-                item.ProgressImage.fillAmount = (float)UserDataManager.Instance.GetUserPassedLevel(type) / (float)GameConfigManager.GetTotalLevelCount(type);
+                item.ProgressImage.fillAmount = (float)UserDataManager.Instance.GetUserPassedLevel(type) / GameConfigManager.GetTotalLevelCount(type);
                 item.ProgressInfo.text = UserDataManager.Instance.GetUserPassedLevel(type) + "/" + GameConfigManager.GetTotalLevelCount(type);
                 totalLevelCount += UserDataManager.Instance.GetUserPassedLevel(type);
                 totalLevelSum += GameConfigManager.GetTotalLevelCount(type);
             }
-            totalLevel.ProgressImage.fillAmount = (float)totalLevelCount / (float)totalLevelSum;
+            totalLevel.ProgressImage.fillAmount = (float)totalLevelCount / totalLevelSum;
             totalLevel.ProgressInfo.text = totalLevelCount + "/" + totalLevelSum;
         }
 
