@@ -23,9 +23,6 @@ public static class GameAdManager
     /// </summary>
     public static bool IsShowRewardVideo ()
     {
-        int level = UserDataManager.Instance.GetUserPassedLevel();
-        int startLevel = GeneralConfig.RewardVideoStartLevel;
-        int videoLeft = UserDataManager.Instance.GetService().videoLeft;
         if (UserDataManager.Instance.GetUserPassedLevel()  < GeneralConfig.RewardVideoStartLevel
             || UserDataManager.Instance.GetService().videoLeft <= 0)
         {

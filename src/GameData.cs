@@ -59,11 +59,10 @@ public class GameData
 
     private void LoadLevelData()
     {
-        JSONNode jsonNode;
         // Chapter and level are zero-based in PuzzleManager but one-based in resource names, so
         // chapter 0 level 0 loads World_1/Level_1.
         TextAsset jsonText = Resources.Load<TextAsset>("Levels/LinkDot/World_" + (PuzzleManager.currentChapter + 1) + "/Level_" + (PuzzleManager.currentLevel + 1));
-        jsonNode = JSONNode.Parse(jsonText.text);
+        JSONNode jsonNode = JSONNode.Parse(jsonText.text);
         // The grid is square; "r" is its side length, so a value of 5 gives 25 cells.
         boardSize = int.Parse(jsonNode["r"]);
         dotPoses = jsonNode["l"];

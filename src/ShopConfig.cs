@@ -25,8 +25,7 @@ public static class ShopConfig{
             var item = (Dictionary<string, object>)itemList[i];
             foreach(var data in item)
             {
-                var key = data.Key;
-                switch (key)
+                switch (data.Key)
                 {
                     case "coinNum":
                         coinNum[i] = int.Parse(data.Value.ToString());

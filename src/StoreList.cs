@@ -102,7 +102,6 @@ public class StoreList : BaseUI
         {
             // The lambda captures index itself, so each button buys the product at the position it
             // had when it was created.
-            int curIndex = index;
             Purchaser.Instance.BuyProduct(index);
         });
 
@@ -270,15 +269,10 @@ public class StoreList : BaseUI
     // Calculate the height of list, which is used to control the scroll length.
     public float CalculateListHeight()
     {
-        float height = 0f;
-        int itemCount = 0;
-
-        itemCount += storeItems.Values.Count(item => item.gameObject.activeSelf);
+        int itemCount = storeItems.Values.Count(item => item.gameObject.activeSelf);
 
         // Example: 5 items, spacing 12 and top padding 20 give (148+12)*5+20 = 820.
-        height = (itemHeight + StoreListLayout.spacing) * itemCount + StoreListLayout.padding.top;
-
-        return height;
+        return (itemHeight + StoreListLayout.spacing) * itemCount + StoreListLayout.padding.top;
     }
 
     public void UpdateItemTextLanguage()

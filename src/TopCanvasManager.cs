@@ -93,10 +93,7 @@ public class TopCanvasManager : MonoBehaviour {
 		// Flight time grows with distance at 8.5 units per second. For example, 17 units takes 2s.
 		float idealTime = distance / coinFlyVelocity;
 
-        DG.Tweening.TweenCallback startCallBack = () => {
-           
-        };
-        coin.transform.DOMove(endPos, idealTime).SetDelay(coinDelay * coinIndex).SetEase(Ease.InQuad).OnStart(startCallBack).OnComplete(() => { CoinFlyEnd(coin, endPos, rewardNum, eventID, coinImg, ifAddCoin); });
+        coin.transform.DOMove(endPos, idealTime).SetDelay(coinDelay * coinIndex).SetEase(Ease.InQuad).OnStart(() => { }).OnComplete(() => { CoinFlyEnd(coin, endPos, rewardNum, eventID, coinImg, ifAddCoin); });
     }
 
 	private void CoinFlyEnd(GameObject coin, Vector3 endPos, int rewardNum, string eventID, GameObject coinImg, bool ifAddCoin)

@@ -60,16 +60,12 @@ namespace ElbeLor.Pandora.Core.LinkDot
             }
 
             bool bFill = true;
-            LinkDotCell cell;
-            LinkDotCell[,] array = Board.Instance.cells;
-            int i2 = array.GetLength(0);
-            int j2 = array.GetLength(1);
-            for (int i = 0; i < i2; i++)
+            LinkDotCell[,] cells = Board.Instance.cells;
+            for (int i = 0; i < cells.GetLength(0); i++)
             {
-                for (int j = 0; j < j2; j++)
+                for (int j = 0; j < cells.GetLength(1); j++)
                 {
-                    cell = array[i, j];
-                    if (!cell.filled)
+                    if (!cells[i, j].filled)
                     {
                         bFill = false;
                         // show tips

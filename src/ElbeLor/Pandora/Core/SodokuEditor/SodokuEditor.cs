@@ -114,7 +114,6 @@ namespace ElbeLor.Pandora.Core.SodokuEditor
             // Scales the prefab so that its width fills one grid slot.
             float scale = gridW / cellPrefab.GetComponent<Image>().rectTransform.sizeDelta.x;
             float hDelta = -gridW * boardSize / 2 + gridW / 2;
-            float movingY = hDelta;
 
 
             board = new SodokuCell[boardSize, boardSize];
@@ -127,11 +126,10 @@ namespace ElbeLor.Pandora.Core.SodokuEditor
                     int num = j * boardSize + i;
                     int col = Mathf.FloorToInt(num % boardSize);
                     int row = Mathf.FloorToInt((float)num / boardSize);
-                    GameObject g;
-                    g = GameObject.Instantiate(cellPrefab, boardRoot.transform);
+                    GameObject g = GameObject.Instantiate(cellPrefab, boardRoot.transform);
                     // Multiplies the prefab's own scale rather than replacing it.
                     g.transform.localScale *=  scale;
-                    g.transform.localPosition = new Vector2(gridW * col + hDelta, gridW * row + movingY);
+                    g.transform.localPosition = new Vector2(gridW * col + hDelta, gridW * row + hDelta);
                     g.name = "bg" + row + "_" + col;
                     board[j, i] = g.GetComponent<SodokuCell>();
                     board[j, i].row = j;
@@ -170,7 +168,6 @@ namespace ElbeLor.Pandora.Core.SodokuEditor
             // larger than the ones from CreateBoard.
             float scale = gridW / (cellPrefab.GetComponent<Image>().rectTransform.sizeDelta.x - 1);
             float hDelta = -gridW * boardSize / 2 + gridW / 2;
-            float movingY = hDelta;
 
             for (int j = 0; j < boardSize; j++)
             {
@@ -179,10 +176,9 @@ namespace ElbeLor.Pandora.Core.SodokuEditor
                     int num = j * boardSize + i;
                     int col = Mathf.FloorToInt(num % boardSize);
                     int row = Mathf.FloorToInt((float)num / boardSize);
-                    GameObject g;
-                    g = GameObject.Instantiate(cellPrefab, boardRoot.transform);
+                    GameObject g = GameObject.Instantiate(cellPrefab, boardRoot.transform);
                     g.transform.localScale *= scale;
-                    g.transform.localPosition = new Vector2(gridW * col + hDelta, gridW * row + movingY);
+                    g.transform.localPosition = new Vector2(gridW * col + hDelta, gridW * row + hDelta);
                     g.name = "bg" + row + "_" + col;
                     board[j, i] = g.GetComponent<SodokuCell>();
                     board[j, i].row = j;
@@ -336,11 +332,9 @@ namespace ElbeLor.Pandora.Core.SodokuEditor
             string fname = Application.dataPath + "/Resources/" + "Levels/Sodoku/World_" + world + "/Level_" + level + ".txt";
             Debug.Log("fName.dataPath " + fname);
 
-            StreamWriter writer;
             // CreateText overwrites an existing file. It throws DirectoryNotFoundException if the
             // World folder does not exist yet.
-            FileInfo t = new FileInfo(fname);
-            writer = t.CreateText();
+            StreamWriter writer = new FileInfo(fname).CreateText();
             writer.WriteLine(levelOutput);
 
 

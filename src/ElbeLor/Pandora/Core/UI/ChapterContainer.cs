@@ -235,20 +235,11 @@ namespace ElbeLor.Pandora.Core.UI
                 }
 
                 // Per-item copy for the same closure reason as in InitChapters.
-                int index1 = i;
+                int level = i;
                 levelItem.BtnLevel.onClick.AddListener(() =>
                 {
-                    BtnLevelItemClicked(index1);
+                    BtnLevelItemClicked(level);
                 });
-            }
-
-            if (progress < levelCount)
-            {
-                Vector3 pos = LevelTransform.GetChild(progress).localPosition;
-            }
-            else
-            {
-                Vector3 pos = LevelTransform.GetChild(levelCount - 1).localPosition;
             }
         }
 

@@ -98,8 +98,7 @@ namespace ElbeLor.Pandora.Core.UI
 
 		List<UserInfo> InitFakeData()
 		{
-			List<UserInfo> list;
-			list = new List<UserInfo>();
+			List<UserInfo> list = new List<UserInfo>();
 			list.Add(new UserInfo(string.Empty, "Sample Player One", "fakeurl", 45, 2));
 			list.Add(new UserInfo(string.Empty, "Sample Player Two", "fakeurl", 32, 1));
 			list.Add(new UserInfo(string.Empty, "Sample Player Three", "fakeurl", 45, 3));
@@ -165,8 +164,7 @@ namespace ElbeLor.Pandora.Core.UI
 					item.SendGift.onClick.AddListener(() =>
                     {
                         // The item is captured per iteration, so each button sends to its own row.
-                        var clickedItem = item;
-                        BtnSendGiftClicked(clickedItem);
+                        BtnSendGiftClicked(item);
                     });
                 }
 

@@ -63,8 +63,7 @@ namespace ElbeLor.Pandora.Core.UI {
             // Only buttons active at Awake are collected, so SetAllButtonClickActive misses
             // buttons added or activated later.
             allButtons = new List<UnityEngine.UI.Button>();
-            UnityEngine.UI.Button[] buttons = GetComponentsInChildren<UnityEngine.UI.Button>();
-            foreach(UnityEngine.UI.Button btn in buttons)
+            foreach(UnityEngine.UI.Button btn in GetComponentsInChildren<UnityEngine.UI.Button>())
             {
                 allButtons.Add(btn);
             }

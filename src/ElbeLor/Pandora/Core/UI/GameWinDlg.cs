@@ -338,8 +338,6 @@ namespace ElbeLor.Pandora.Core.UI {
 			// Both buttons are disabled so that a second tap cannot start a second transition.
 			btnLevel.interactable = false;
 			btnChapter.interactable = false;
-			int userLevel = ElbeLor.GameEngine.Common.UserDataManager.Instance
-				.GetProgress (PuzzleManager.currentPuzzle, PuzzleManager.currentChapter);
 
 			if (GameAdManager.IsShowInterstitial ())
 			{

@@ -99,7 +99,6 @@ namespace ElbeLor.Pandora.Core.UI
             // The width holds five pages. The height is the page height minus the root's top and
             // bottom insets.
             DialogContainer.sizeDelta = new Vector2(size.x * 5, size.y - Mathf.Abs(DialogContainerRoot.offsetMax.y) - Mathf.Abs(DialogContainerRoot.offsetMin.y));
-            int count = 0;
             foreach (GameObject prefab in DialogPrefabs)
             {
                 GameObject dlg = GameObject.Instantiate(prefab);
@@ -107,7 +106,6 @@ namespace ElbeLor.Pandora.Core.UI
                 dlg.transform.SetParent(DialogContainer, false);
                 dlg.GetComponent<RectTransform>().sizeDelta = new Vector2(size.x, DialogContainer.sizeDelta.y);
                 dialogs.Add(dlg.GetComponent<BaseMainSceneDialog>());
-                count++;
             }
             // Throws if fewer than three prefabs are assigned, or if the third one is not a
             // HomePageDlg.

@@ -103,8 +103,7 @@ namespace GarnoTec.Pandora.Core.UI
                 GameObject itemObj = Instantiate(DataMedalItemPrefab);
                 itemObj.transform.SetParent(MedalListTransform, false);
                 DataMedalItem item = itemObj.GetComponent<DataMedalItem>();
-                string name = GameConfigManager.GetPuzzleName(type);
-                item.Name.text = name;
+                item.Name.text = GameConfigManager.GetPuzzleName(type);
                 item.BgImage.sprite = NormalBg;
                 item.Icon.sprite = Icons[(int)type];
                 medalItems.Add(type, item);
@@ -129,8 +128,7 @@ namespace GarnoTec.Pandora.Core.UI
                 GameObject itemObj = Instantiate(DataLevelItemPrefab);
                 itemObj.transform.SetParent(LevelListTransform, false);
                 DataLevelItem item = itemObj.GetComponent<DataLevelItem>();
-                string name = GameConfigManager.GetPuzzleName(type);
-                item.Name.text = name;
+                item.Name.text = GameConfigManager.GetPuzzleName(type);
                 item.BgImage.sprite = NormalBg;
                 item.Icon.sprite = Icons[(int)type];
                 levelItems.Add(type, item);
