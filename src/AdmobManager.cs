@@ -40,7 +40,7 @@ public class AdmobManager : BaseAdManager
         Debug.Log("request admob banner");
         // Ratios below 0.5625 (9:16) get the fixed-size banner; all others get a smart banner
         // sized to the screen width.
-        if(ScreenManager.AspectRatio < 0.5625f) { 
+        if(ScreenManager.AspectRatio < ScreenManager.DesignAspectRatio) { 
             bannerView = new BannerView(AdsConfig.AdmobBannerID, AdSize.Banner, AdPosition.Bottom);
         } else {
             bannerView = new BannerView(AdsConfig.AdmobBannerID, AdSize.SmartBanner, AdPosition.Bottom);

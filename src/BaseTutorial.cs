@@ -33,7 +33,7 @@ public class BaseTutorial : BaseUI
         currentStep = 0;
         // Requires an object tagged "UICamera" in the scene. Otherwise this line throws.
         canvas.worldCamera = GameObject.FindWithTag("UICamera").GetComponent<Camera>();
-        canvas.sortingLayerName = "UI";
+        canvas.sortingLayerName = UIConfig.SORTING_LAYER_UI;
         // Sorting order 100 draws the tutorial above the reward overlay, which uses order 10.
         canvas.sortingOrder = 100;
     }

@@ -49,7 +49,7 @@ public class TopCanvasManager : MonoBehaviour {
 	public void UpdateCamera()
 	{
 		canvas.worldCamera = Camera.main;
-		canvas.sortingLayerName = "UI";
+		canvas.sortingLayerName = UIConfig.SORTING_LAYER_UI;
 		canvas.sortingOrder = 10;
 	}
 		
